@@ -1,0 +1,212 @@
+using NodeCanvas.Framework;
+using UnityEngine;
+
+public class Actor : ActorBase
+{
+	public ActorFraction fraction;
+
+	public const string TAG = "Actor";
+
+	public bool activated;
+
+	public TransportBase sourceTransport;
+
+	public bool setupSkin;
+
+	public string archetypeName;
+
+	private bool initialized;
+
+	public override void Init()
+	{
+		base.Init();
+		base.gameObject.tag = "Actor";
+		dialogs.Init();
+		carrier.Init();
+		animations.Init();
+		health.Init();
+		inventory.Init();
+		movement.Init();
+		ai.Init();
+		attack.Init();
+		sensor.Init();
+		hud.Init();
+		effects.Init();
+		if (setupSkin)
+		{
+			animations.SetupSkin(archetypeName);
+		}
+		// Death also runs the lose-consciousness handler, in this order, after OnDeath, so both
+		// sets of teardown happen.
+		health.onDeath += OnDeath;
+		health.onDeath += OnLoseConsiousness;
+		health.onLoseConiousness += OnLoseConsiousness;
+		health.onRegainConiousness += OnRegainConsiousness;
+		health.onAnihilate += OnAnihilate;
+	}
+
+	public override void Launch()
+	{
+		dialogs.Launch();
+		carrier.Launch();
+		animations.Launch();
+		health.Launch();
+		inventory.Launch();
+		movement.Launch();
+		ai.Launch();
+		attack.Launch();
+		sensor.Launch();
+		hud.Launch();
+		effects.Launch();
+		if (ai.knowsPlayer)
+		{
+			hud.ShowAwareEmotion();
+		}
+		if (activated)
+		{
+			Activate();
+		}
+		else
+		{
+			Deactivate();
+		}
+		initialized = true;
+	}
+
+	public void Stop()
+	{
+		ai.StopAi();
+	}
+
+	public void Update()
+	{
+		if (initialized)
+		{
+			movement.UpdateState();
+			carrier.UpdateState();
+		}
+	}
+
+	public void LateUpdate()
+	{
+		if (initialized)
+		{
+			hud.UpdateState();
+			// Runs in LateUpdate so the animations see the speed and state produced by this
+			// frame's movement update.
+			animations.UpdateState(movement.currentSpeed, movement.run, base.transform.forward, health.IsDead(), health.IsUnconcious());
+		}
+	}
+
+	private void OnDeath(CharacterHealth owner)
+	{
+		ai.UnlockCurrentLocationNode();
+		ClearLockedCharacters();
+		EpisodeController.instance.sounds.PlaySoundById("NpcDeath");
+		ai.StopAi();
+		movement.DeactivatePhysics();
+		carrier.Drop();
+		animations.ShowDeath();
+		// Anyone carrying this body drops it first. The body is then made liftable so it can be
+		// picked up as a corpse.
+		GetComponent<Liftable>().ForceCarrierToDrop();
+		GetComponent<Liftable>().liftable = true;
+		effects.RemoveAllEffects();
+		hud.ResetAll();
+		hud.DisableSightLine();
+		animations.SetHighlightType(CharacterAnimations.HighlightType.NONE);
+		// Blood decal raised 0.1 above the feet to avoid z-fighting with the floor, with one of 4
+		// random variants.
+		EpisodeController.instance.decals.bloodDecalsRenderer.DrawDecal(base.transform.position + Vector3.up * 0.1f, 3f, Random.Range(0, 4), Color.red, Quaternion.Euler(90f, 0f, 0f));
+	}
+
+	private void OnAnihilate(CharacterHealth owner)
+	{
+		GetComponent<Liftable>().ForceCarrierToDrop();
+		ai.UnlockCurrentLocationNode();
+		EpisodeController.instance.sounds.PlaySoundById("BodyAnnihilate");
+		ClearLockedCharacters();
+		effects.RemoveAllEffects();
+		hud.ResetAll();
+		hud.DisableSightLine();
+		hud.DestroyUi();
+		// The UI is destroyed before removal, so nothing here should touch hud afterwards.
+		EpisodeController.instance.characters.RemoveFromGame(this);
+	}
+
+	private void OnLoseConsiousness(CharacterHealth owner)
+	{
+		if (carrier.CurrentLiftable != null)
+		{
+			carrier.Drop();
+		}
+		// ForceDrop runs even when nothing is carried. Drop runs first only when a liftable is
+		// held.
+		carrier.ForceDrop();
+		ai.UnlockCurrentLocationNode();
+		ai.StopAi();
+		movement.DeactivatePhysics();
+		hud.ResetEmotion();
+		animations.ShowDeath();
+	}
+
+	private void OnRegainConsiousness(CharacterHealth owner)
+	{
+		ai.StartAi();
+		movement.ActivatePhysics();
+	}
+
+	private void ClearLockedCharacters()
+	{
+		if (!(ai == null))
+		{
+			// Releases the LOCKED tag on whichever body this AI had claimed, so other actors can
+			// claim it.
+			Variable<CharacterBase> variable = ai.owner.blackboard.GetVariable<CharacterBase>("currentBody");
+			if (variable != null && variable.value != null)
+			{
+				MeltaRa.AllTheTags.Internal.AllTheTags.RemoveTag(variable.value.gameObject, "LOCKED");
+			}
+		}
+	}
+
+	private void ClearReportedTagOnBody()
+	{
+		CharacterBase value = ai.owner.blackboard.GetValue<CharacterBase>("deadBody");
+		Debug.Log(base.gameObject.name + " tried clearing reported in ");
+		if (value == null)
+		{
+			return;
+		}
+		Debug.Log(value.name);
+		if (MeltaRa.AllTheTags.Internal.AllTheTags.HasTag(value.gameObject, "REPORTED"))
+		{
+			Debug.Log(value.name + " had that tag. Removing...");
+		}
+		MeltaRa.AllTheTags.Internal.AllTheTags.RemoveTag(value.gameObject, "REPORTED");
+	}
+
+	public void OnRemoveFromGame()
+	{
+		ai.UnlockCurrentLocationNode();
+		hud.ResetAll();
+		hud.DisableSightLine();
+		hud.DestroyUi();
+	}
+
+	public void Activate()
+	{
+		activated = true;
+		animations.ShowVisualPart();
+		movement.ActivatePhysics();
+		ai.Launch();
+	}
+
+	public void Deactivate()
+	{
+		activated = false;
+		ai.StopAi();
+		animations.HideVisualPart();
+		movement.DeactivatePhysics();
+	}
+}

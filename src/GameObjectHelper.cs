@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public static class GameObjectHelper {
+
+    public class GameObjectBuilder
+    {
+        public GameObject go;
+
+        public void Init()
+        {
+            
+        }
+    }
+
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+[System.Serializable]
+public class KillActorAction : ActionBase {
+
+	[SerializeField]
+	public Actor actor;
+
+	public override void Execute()
+	{
+		if (actor != null) 
+		{
+		}
+
+		// Finishes whether or not an actor is set.
+		isFinished = true;
+	}
+}

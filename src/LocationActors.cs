@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to LocationBase.
+/// </summary>
+public class LocationActors : LocationBase {
+
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PlayerLookAtAction : ActionBase {
+
+	[SerializeField]
+	public Transform lookPoint;
+
+	public override void Execute()
+	{
+		// Finishes at once.
+		isFinished = true;
+	}
+}

@@ -1,0 +1,118 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class SmoothBlur : MonoBehaviour
+{
+	/// <summary>
+	/// Static, so it is shared by all instances. Disabling any instance destroys it for all of
+	/// them, and the next access recreates it.
+	/// </summary>
+	private static Material m_Material;
+
+	public bool activated;
+
+	public float blurSpread;
+
+	public int iterations = 2;
+
+	public float fadeInSpeed = 2f;
+
+	public float maxBlurSpread = 3f;
+
+	public Shader blurShader;
+
+	protected Material material
+	{
+		get
+		{
+			if (m_Material == null)
+			{
+				m_Material = new Material(blurShader);
+				m_Material.hideFlags = HideFlags.DontSave;
+			}
+			return m_Material;
+		}
+	}
+
+	protected void OnDisable()
+	{
+		if ((bool)m_Material)
+		{
+			Object.DestroyImmediate(m_Material);
+		}
+	}
+
+	private void Update()
+	{
+		if (activated && blurSpread <= maxBlurSpread)
+		{
+			// Fades in only while activated. Nothing here lowers blurSpread, so deactivating
+			// leaves the blur at its current strength.
+			blurSpread += fadeInSpeed * Time.deltaTime;
+		}
+		if (blurSpread >= maxBlurSpread)
+		{
+			blurSpread = maxBlurSpread;
+		}
+	}
+
+	protected void Start()
+	{
+		blurSpread = 0f;
+		if (!SystemInfo.supportsImageEffects)
+		{
+			base.enabled = false;
+		}
+		else if (!blurShader || !material.shader.isSupported)
+		{
+			base.enabled = false;
+		}
+	}
+
+	public void FourTapCone(RenderTexture source, RenderTexture dest, int iteration)
+	{
+		// The tap offset grows with each iteration, widening the blur. For example, blurSpread 3
+		// at iteration 2 gives taps at plus or minus 6.5 texels.
+		float num = 0.5f + (float)iteration * blurSpread;
+		Graphics.BlitMultiTap(source, dest, material, new Vector2(0f - num, 0f - num), new Vector2(0f - num, num), new Vector2(num, num), new Vector2(num, 0f - num));
+	}
+
+	private void DownSample4x(RenderTexture source, RenderTexture dest)
+	{
+		float num = 1f;
+		Graphics.BlitMultiTap(source, dest, material, new Vector2(0f - num, 0f - num), new Vector2(0f - num, num), new Vector2(num, num), new Vector2(num, 0f - num));
+	}
+
+	private void OnRenderImage(RenderTexture source, RenderTexture destination)
+	{
+		// Near zero, the blur is skipped entirely and the image is copied straight through.
+		if (blurSpread <= 0.01f)
+		{
+			Graphics.Blit(source, destination);
+			return;
+		}
+		// Quarter-resolution buffers. Integer division truncates, so a 1-pixel source gives a
+		// 0-size buffer.
+		RenderTexture temporary = RenderTexture.GetTemporary(source.width / 4, source.height / 4, 0);
+		RenderTexture temporary2 = RenderTexture.GetTemporary(source.width / 4, source.height / 4, 0);
+		DownSample4x(source, temporary);
+		bool flag = true;
+		for (int i = 0; i < iterations; i++)
+		{
+			if (flag)
+			{
+				FourTapCone(temporary, temporary2, i);
+			}
+			else
+			{
+				FourTapCone(temporary2, temporary, i);
+			}
+			flag = !flag;
+		}
+		// The flag flips after each pass, so it names the buffer that holds the latest result.
+		// With 0 iterations, that is the downsampled temporary.
+		Graphics.Blit((!flag) ? temporary2 : temporary, destination);
+		RenderTexture.ReleaseTemporary(temporary);
+		RenderTexture.ReleaseTemporary(temporary2);
+	}
+}

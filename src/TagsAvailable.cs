@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Neither method does anything.
+/// </summary>
+public class TagsAvailable : MonoBehaviour {
+
+	void Start () 
+	{
+
+	}
+	
+	void Update () 
+	{
+	
+	}
+}

@@ -1,0 +1,77 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Linq;
+using MeltaRa.AllTheTags.Internal;
+using MeltaRa.AllTheTags;
+
+[RequireComponent(typeof(BoxCollider))]
+public class TriggerTagDealer : MonoBehaviour {
+
+	public LayerMask layerMask;
+	public List<string> allowedTags;
+	public List<string> bannedTags;
+	public List<string> appliedTags;
+	public bool activated = true;
+
+	private void Awake () {
+		GetComponent<BoxCollider>().isTrigger = true;
+	}
+
+	/// <summary>
+	/// An empty or null list counts as a match. That makes an empty banned list match everyone, and
+	/// an empty allowed list match everyone as well.
+	/// </summary>
+	private bool HasTags (GameObject go, List<string> tags) {
+		if (tags == null || tags.Count == 0)
+			return true;
+		return tags.Any(tag => AllTheTags.HasTag(go, tag));
+	}
+
+	private void ApplyTags (GameObject go) {
+		foreach (var tag in appliedTags) {
+			AllTheTags.AddTag(go, tag);
+		}
+	}
+
+	private void RemoveTags (GameObject go) {
+		foreach (var tag in appliedTags) {
+			AllTheTags.RemoveTag(go, tag);
+		}
+	}
+
+	private void OnTriggerEnter (Collider other) {
+		// This checks that the other object's layer bit is part of layerMask.
+		if (activated && layerMask == (layerMask | (1 << other.gameObject.layer))) {
+			// Tags are applied only when the object has a banned tag and has none of the allowed
+			// tags. An empty allowed list matches everyone, so it blocks every object.
+			if (HasTags(other.gameObject, bannedTags) && !HasTags(other.gameObject, allowedTags)) {
+				ApplyTags(other.gameObject);
+			}
+		}
+	}
+
+	private void OnTriggerExit (Collider other) {
+		if (activated && layerMask == (layerMask | (1 << other.gameObject.layer))) {
+			// Exit always removes the applied tags, even ones the object had before it entered. It
+			// also clears them from whatever the object is carrying.
+			RemoveTags(other.gameObject);
+			RemoveTagsFromLiftable(other.gameObject);
+		}
+	}
+
+	private void RemoveTagsFromLiftable (GameObject go) {
+		CharacterCarrier carrier = go.GetComponent<CharacterCarrier>();
+		if (carrier != null && carrier.CurrentLiftable != null) {
+			RemoveTags(carrier.CurrentLiftable.gameObject);
+		}
+	}
+
+	private void OnDrawGizmos () {
+		// The matrix is built from local values. The cube matches the collider only when the
+		// object has no parent, or its parent has an identity transform.
+		Gizmos.matrix = Matrix4x4.TRS(transform.localPosition, transform.localRotation, transform.localScale);
+		Gizmos.color = new Color(0f, 1f, 0, 0.3f);
+		Gizmos.DrawCube(new Vector3(0, 0, 0), new Vector3(1, 1, 1));
+	}
+
+}
