@@ -1,0 +1,29 @@
+// Stand-in for the Unity engine (UnityEngine.Random): plain, headless; see README.
+// Seedable with InitState so tests are repeatable.
+namespace UnityEngine
+{
+    public static class Random
+    {
+        static System.Random rng = new System.Random();
+
+        public static void InitState(int seed) { rng = new System.Random(seed); }
+
+        // [0, 1] inclusive, like Unity.
+        public static float value => (float)(rng.Next(0, 16777217) / 16777216.0);
+
+        public static float Range(float min, float max) => min + (max - min) * value;
+
+        public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
+
+        public static Vector3 insideUnitSphere
+        {
+            get
+            {
+                while (true) {
+                    Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
+                    if (v.sqrMagnitude <= 1f) return v;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the Unity engine (UnityEngine.Light): plain, headless; see README. Stores its values.
+namespace UnityEngine
+{
+    public sealed class Light : Behaviour
+    {
+        [SerializeField] Color m_Color = Color.white;
+        [SerializeField] float m_Intensity = 1f;
+
+        public Color color { get { return m_Color; } set { m_Color = value; } }
+        public float intensity { get { return m_Intensity; } set { m_Intensity = value; } }
+    }
+}
