@@ -27,11 +27,22 @@ public class ActorAttackAction : ActionBase {
 		{
 			isFinished = true;
 		}
+		else
+		{
+			isFinished = false;
+			actor.attack.onWeaponHit += AttackFinishedCallback;
+		}
+
+		actor.attack.Attack(attackId, target);
 	}
 
+	/// <summary>
+	/// Runs on the weapon hit of the attack started in Execute.
+	/// </summary>
 	private void AttackFinishedCallback() 
 	{
-		
+		actor.attack.onWeaponHit -= AttackFinishedCallback;
+
 		// Sets the finished flag only when waiting for the end.
 		if (waitForEnd == true) 
 		{

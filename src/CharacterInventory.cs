@@ -118,10 +118,11 @@ public class CharacterInventory : CharacterBase
             return new List<Interaction>();
         }
 
-        // When the selected slot is empty this falls back to slot 0, which can also be null.
+        // When the selected slot is empty this falls back to slot 0; an empty inventory offers
+        // nothing.
         if (GetCurrentItem() == null)
         {
-            return items[0].GetUseInteractions();
+            return items[0] == null ? new List<Interaction>() : items[0].GetUseInteractions();
         }
         else
         {

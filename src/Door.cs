@@ -65,13 +65,14 @@ public class Door : MonoBehaviour, Saveable
         Gizmos.DrawCube(activeZonePosition, activeZoneScale);
     }
 
+    /// <summary>
+    /// A locked door offers only its unlock zone, any other state only its close/open zone; both
+    /// zones cover the same space.
+    /// </summary>
     private void ProcessInteractableObjects(DoorState newState)
     {
-        if (this.currentState == DoorState.LOCKED && newState != DoorState.LOCKED)
-        {
-        }
-        else if (newState == DoorState.LOCKED && this.currentState != DoorState.LOCKED) {
-        }
+        this.closeOpenActiveZone.enabled = newState != DoorState.LOCKED;
+        this.lockUnlockActiveZone.enabled = newState == DoorState.LOCKED;
     }
 
     /// <summary>
@@ -130,11 +131,8 @@ public class Door : MonoBehaviour, Saveable
 
     public void Restore()
     {
-        // Restore writes the state directly and does not call ChangeState, so the interactable
-        // processing is skipped and the parts jump into place.
-        this.currentState = this.LoadValue<DoorState>("doorState");
-
-        this.movingParts.ForEach(mp => mp.SetClosedInstant(currentState != DoorState.OPENED));
+        // The parts jump into place, and the zones follow the restored state.
+        this.InstantChangeState(this.LoadValue<DoorState>("doorState"));
     }
 
     public string GetUid()

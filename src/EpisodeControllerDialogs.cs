@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Linq;
 using NodeCanvas.Tasks.Actions;
 
 public class EpisodeControllerDialogs : EpisodeControllerBase {
@@ -19,11 +20,14 @@ public class EpisodeControllerDialogs : EpisodeControllerBase {
 	
 	/// <summary>
 	/// When the attempt count is past the last variation and doNotRepeatOnEnd is set, nothing
-	/// plays.
+	/// plays and the callback runs at once.
 	/// </summary>
 	public void PlayDialog( Dialog dialog, Dialog.DialogEndedCallback callback ){
 	
 		if (EpisodeController.instance.currentGameAttempt>dialog.variations.Count-1 && dialog.doNotRepeatOnEnd){
+			if ( callback != null ){
+				callback();
+			}
 			return;		
 		}
 	
@@ -98,11 +102,18 @@ public class EpisodeControllerDialogs : EpisodeControllerBase {
 		yield return new WaitForSeconds(1);
 	}
 	
+	/// <summary>
+	/// The entry's text appears over the character that carries its DialogCharacter.
+	/// </summary>
 	private static void ShowCorrectViewer( Dialog.DialogEntry dialogEntry){
 		
 		DialogCharacter actor = dialogEntry.source as DialogCharacter;
 			
 		if (actor){
+			CharacterBase speaker = GetSpeaker( actor );
+			if (speaker != null){
+				speaker.hud.Say( dialogEntry.text );
+			}
 		}
 		
 	}
@@ -111,6 +122,14 @@ public class EpisodeControllerDialogs : EpisodeControllerBase {
 		DialogCharacter actor = dialogEntry.source as DialogCharacter;
 			
 		if (actor){
+			CharacterBase speaker = GetSpeaker( actor );
+			if (speaker != null){
+				speaker.hud.HideText();
+			}
 		}
+	}
+	
+	private static CharacterBase GetSpeaker( DialogCharacter actor ){
+		return EpisodeController.instance.characters.GetAllCharacters().FirstOrDefault( c => c.dialogs.dialogCharacter == actor );
 	}
 }

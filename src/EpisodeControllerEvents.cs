@@ -54,7 +54,7 @@ public class EpisodeControllerEvents : EpisodeControllerBase  {
 	/// Only the first ambulance prefab is used; a second call while one runs does nothing.
 	/// </summary>
 	public void CallAmbulance(){
-		if (ambulanceEvent != null) return;
+		if (this.ambulanceEvent != null) return;
 		
 		var ambulanceEventObj = (GameObject)Instantiate( ambulanceEventPrefabs[0], this.eventsRoot );
 		
@@ -85,7 +85,7 @@ public class EpisodeControllerEvents : EpisodeControllerBase  {
 	public void CallPolice(CharacterBase suspect, float cooldown){
 		
 		//enable police is needed only
-		if (policeEvent!= null) return;
+		if (this.policeEvent!= null) return;
 		
 		var policeEventObj = (GameObject)Instantiate( policeEventPrefabs[0], this.eventsRoot );
 		this.sounds.PlaySoundById("PoliceSiren");

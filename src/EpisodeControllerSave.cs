@@ -29,6 +29,8 @@ public class EpisodeControllerSave : EpisodeControllerBase
             ExtractSaveable (root);
         }
 
+        ValidateSaveables ();
+
         // The file name is the scene name plus ".gs", so each scene keeps exactly one save.
         saveFileName = SceneManager.GetActiveScene ().name + ".gs";
     }
@@ -102,13 +104,11 @@ public class EpisodeControllerSave : EpisodeControllerBase
     public void RestoreState ()
     {
         Debug.Log ("[SAVE] - Restoring");
-        // The flag is set before the existence check, so a missing file returns with saving still
-        // blocked.
-        blockSaving = true;
         if (!ES2.Exists (saveFileName))
         {
             return;
         }
+        blockSaving = true;
         try
         {
             // Registered objects are destroyed before any Restore runs so restored state is not

@@ -17,9 +17,11 @@ public class GameSoundManager : MonoBehaviour
 		get
 		{
 			// Found by name once and cached; Awake renames the object so the lookup can succeed.
+			// A scene without one (no noise used) gives null.
 			if (_instance == null)
 			{
-				_instance = GameObject.Find ("_GameSoundManager").GetComponent<GameSoundManager> ();
+				GameObject go = GameObject.Find ("_GameSoundManager");
+				_instance = go != null ? go.GetComponent<GameSoundManager> () : null;
 			}
 			return _instance;
 		}

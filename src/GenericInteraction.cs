@@ -14,7 +14,7 @@ public class GenericInteraction : Interaction
     public int priority;
 
     public GenericInteraction(string contextHelp, InteractionType interactionType,
-            InteractableObject outlinedTarget, InteractionActivationCallback callback, int priority, bool showOutline = true)
+            InteractableObject outlinedTarget, InteractionActivationCallback callback, int priority = 0, bool showOutline = true)
     {
         this.contextHelp = contextHelp;
         this.outlinedTarget = outlinedTarget;

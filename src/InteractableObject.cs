@@ -2,10 +2,17 @@ using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class InteractableObject : MonoBehaviour
+/// <summary>
+/// Its own BoxCollider gives the reach (Door reads it on the zones it adds). Besides the sources
+/// beside it, the object is itself a source: when InteractableReactions sit on it, using it runs
+/// them all.
+/// </summary>
+[RequireComponent(typeof(BoxCollider))]
+public class InteractableObject : MonoBehaviour, InteractionSource
 {
     public Sprite icon;
     public Transform hudHook;
+    public string contextHelp;
 
     public List<Outline> higlightOutlines = new List<Outline>();
     private List<InteractionSource> interactionSources = new List<InteractionSource>();
@@ -67,6 +74,24 @@ public class InteractableObject : MonoBehaviour
     {
         // Sources are asked again on every call, so their current state decides what is offered.
         return interactionSources.SelectMany(i => i.GetInteractions(user));
+    }
+
+    /// <summary>
+    /// One USE interaction that runs every reaction on this object; none without reactions or
+    /// while this component is disabled (Door turns off the zone that does not fit its state).
+    /// </summary>
+    public List<Interaction> GetInteractions(CharacterBase user)
+    {
+        List<Interaction> interactions = new List<Interaction>();
+        InteractableReaction[] reactions = GetComponents<InteractableReaction>();
+
+        if (enabled && reactions.Length > 0)
+        {
+            interactions.Add(new GenericInteraction(contextHelp, InteractionType.USE, this,
+                activator => { foreach (var reaction in reactions) reaction.React(); }));
+        }
+
+        return interactions;
     }
 
     public void SetOutlinesEnabled(bool newState)

@@ -10,6 +10,8 @@ public class KillActorAction : ActionBase {
 	{
 		if (actor != null) 
 		{
+			// Damage equal to the remaining health brings it to 0, as any death does.
+			actor.health.DealDamage(actor.health.currentHealth);
 		}
 
 		// Finishes whether or not an actor is set.

@@ -2,18 +2,12 @@ using UnityEngine;
 
 public class ManualObjective : ObjectiveBase
 {
-    private bool completed = false;
-
-    public override void Process()
-    {
-        isFinished = completed;
-    }
-
     /// <summary>
-    /// Completion is picked up on the next update while the objective is active.
+    /// Completion is picked up on the next update while the objective is active. It is the saved
+    /// isFinished flag, so a restore takes it back.
     /// </summary>
     public void Finish()
     {
-        completed = true;
+        isFinished = true;
     }
 }

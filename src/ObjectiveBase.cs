@@ -4,8 +4,9 @@ using System.Linq;
 
 /// <summary>
 /// Lifecycle: NOT_ACTIVE until every dependency is FINISHED, then ACTIVE while Process is polled,
-/// FINALIZING while onDone runs, then FINISHED.
+/// FINALIZING while onDone runs, then FINISHED. The state is saved, keyed by the UniqueId.
 /// </summary>
+[RequireComponent(typeof(UniqueId))]
 public abstract class ObjectiveBase : MonoBehaviour, Objective, Saveable
 {
     [Header("Dependencies")]

@@ -8,6 +8,13 @@ public class PlayerLookAtAction : ActionBase {
 
 	public override void Execute()
 	{
+		if (lookPoint != null) 
+		{
+			// Turns only around the vertical axis, as walking does.
+			Transform player = EpisodeController.instance.characters.playerCharacter.transform;
+			player.LookAt(new Vector3(lookPoint.position.x, player.position.y, lookPoint.position.z));
+		}
+
 		// Finishes at once.
 		isFinished = true;
 	}

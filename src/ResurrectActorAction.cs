@@ -1,3 +1,4 @@
+using MeltaRa.AllTheTags.Internal;
 using UnityEngine;
 
 [System.Serializable]
@@ -10,6 +11,13 @@ public class ResurrectActorAction : ActionBase {
 	{
 		if (actor != null) 
 		{
+			// Undoes a death: full health, no DEAD tag, no longer a body to carry, moving and
+			// thinking again.
+			actor.health.currentHealth = actor.health.maxHealth;
+			actor.gameObject.RemoveTag("DEAD");
+			actor.GetComponent<Liftable>().liftable = false;
+			actor.movement.ActivatePhysics();
+			actor.ai.StartAi();
 		}
 
 		// Finishes whether or not an actor is set.

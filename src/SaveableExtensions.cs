@@ -3,6 +3,14 @@ using UnityEngine;
 public static class SaveableExtensions
 {
     /// <summary>
+    /// Saveables are components, so their siblings are reached as from any component.
+    /// </summary>
+    public static T GetComponent<T>(this Saveable saveable)
+    {
+        return ((Component)saveable).GetComponent<T>();
+    }
+
+    /// <summary>
     /// Each value is stored under the tag guid_key in the episode save file, so keys only need to
     /// be unique within one object.
     /// </summary>

@@ -7,6 +7,11 @@ public class TeleportPlayerAction : ActionBase {
 
 	public override void Execute()
 	{
+		if (teleportPosition != null) 
+		{
+			EpisodeController.instance.characters.playerCharacter.transform.position = teleportPosition.transform.position;
+		}
+
 		// Finishes at once.
 		isFinished = true;
 	}

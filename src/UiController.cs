@@ -56,8 +56,8 @@ public class UiController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only direct children carrying BaseUi are registered. The list is appended to, so calling
-    /// this again adds every screen a second time.
+    /// Only direct children carrying BaseUi are registered, each given its Init (inactive ones too).
+    /// The list is appended to, so calling this again adds every screen a second time.
     /// </summary>
     public void Init()
     {
@@ -67,6 +67,7 @@ public class UiController : MonoBehaviour {
             if (baseUiComponent != null)
             {
                 screens.Add(baseUiComponent);
+                baseUiComponent.Init();
             }
 
         }
