@@ -1,0 +1,39 @@
+using StandIn;
+using UnityEngine;
+
+/// <summary>
+/// The example scenes, built in code as a scene file would hold them (Unity loads them from
+/// assets; here each name gets a builder that the stand-in SceneManager runs).
+/// </summary>
+public static partial class ExampleScenes
+{
+    public const string MainMenu = "scn_mainMenu";
+
+    public static readonly string[] Names = { MainMenu };
+
+    public static void Register()
+    {
+        Engine.RegisterScene(MainMenu, BuildMainMenu);
+    }
+
+    /// <summary>
+    /// The startup and menu scene: the app controller and the main menu with its animated visuals.
+    /// </summary>
+    static void BuildMainMenu()
+    {
+        new GameObject("AppController").AddComponent<AppController>();
+
+        var menu = new GameObject("MainMenu");
+        menu.AddComponent<MainMenuController>();
+        var visuals = Child(menu, "Visuals");
+        visuals.AddComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animators/MainMenu");
+        visuals.AddComponent<MainMenuAnimatorRelay>();
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+}
