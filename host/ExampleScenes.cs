@@ -9,11 +9,12 @@ public static partial class ExampleScenes
 {
     public const string MainMenu = "scn_mainMenu";
 
-    public static readonly string[] Names = { MainMenu };
+    public static readonly string[] Names = { MainMenu, Episode };
 
     public static void Register()
     {
         Engine.RegisterScene(MainMenu, BuildMainMenu);
+        Engine.RegisterScene(Episode, BuildEpisode);
     }
 
     /// <summary>
@@ -30,7 +31,7 @@ public static partial class ExampleScenes
         visuals.AddComponent<MainMenuAnimatorRelay>();
     }
 
-    static GameObject Child(GameObject parent, string name)
+    public static GameObject Child(GameObject parent, string name)
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent.transform, false);

@@ -104,14 +104,17 @@ public static class Program
     }
 
     /// <summary>
-    /// Prints where an object is and whether it is active, for reading the run.
+    /// Prints where an object is, how it is turned, whether it is active and its game tags, for
+    /// reading the run.
     /// </summary>
     static void Show(string objectName)
     {
         GameObject target = GameObject.Find(objectName);
+        TagsAvailable tags = target == null ? null : target.GetComponent<TagsAvailable>();
         Console.WriteLine(target == null
             ? "[Host] " + objectName + ": not found"
-            : "[Host] " + objectName + ": at " + target.transform.position + ", active " + target.activeInHierarchy);
+            : "[Host] " + objectName + ": at " + target.transform.position + ", rotation " + target.transform.eulerAngles
+                + ", active " + target.activeInHierarchy + (tags == null ? "" : ", tags " + string.Join(" ", tags.tags)));
     }
 
     static float Number(string text)

@@ -49,13 +49,13 @@ public class CarTransport : TransportBase
 	public void OnExplode ()
 	{
 		StopAllCoroutines ();
+		isDestroyed = true;
 		OnLeft ();
 		if (parkingSlot != null)
 		{
 			parkingSlot.transport = null;
 		}
 		damageTrigger.Deactivate ();
-		isDestroyed = true;
 		obstacle.enabled = false;
 		dynamicObstacle.enabled = true;
 	}

@@ -111,19 +111,16 @@ public class EpisodeControllerSounds : EpisodeControllerBase
 	}
 
 	/// <summary>
-	/// soundVolume is multiplied in place on the shared entry, so each call lowers the volume used
-	/// by every later play of it.
+	/// The falloff scales this play only; the shared entry keeps its volume.
 	/// </summary>
 	public void PlayOneShot (SoundEffectEntry sound, Vector3 position)
 	{
-		sound.soundVolume *= GetVolumeFalloff (position, sound.soundRadius);
-		PlaySound (sound, false);
+		PlaySound (sound, false, GetVolumeFalloff (position, sound.soundRadius));
 	}
 
 	public void PlayLoop (SoundEffectEntry sound, Vector3 position)
 	{
-		sound.soundVolume *= GetVolumeFalloff (position, sound.soundRadius);
-		PlaySound (sound, true);
+		PlaySound (sound, true, GetVolumeFalloff (position, sound.soundRadius));
 	}
 
 	public void StopAllSounds ()
@@ -131,12 +128,12 @@ public class EpisodeControllerSounds : EpisodeControllerBase
 		pool.StopAllAudioSources ();
 	}
 
-	void PlaySound (SoundEffectEntry sound, bool isLooping)
+	void PlaySound (SoundEffectEntry sound, bool isLooping, float falloff = 1)
 	{
 		var source = pool.GetAudioSource ();
 		source.loop = isLooping;
 		source.spatialBlend = sound.spatial;
-		source.volume = sound.soundVolume;
+		source.volume = sound.soundVolume * falloff;
 		source.maxDistance = sound.soundRadius;
 		source.clip = sound.audioClip;
 		source.pitch = sound.pitch;

@@ -98,9 +98,12 @@ public abstract class TransportBase : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// A transport that drove out goes with its object; a wreck stays where it blew up.
+	/// </summary>
 	void RemoveFromScene ()
 	{
-		Destroy (this);
+		Destroy (isDestroyed ? (Object)this : gameObject);
 	}
 
 	public abstract void Enter (TransportQueue transportQueue);

@@ -68,10 +68,7 @@ public class TransportQueue : MonoBehaviour
 			{
 				continue;
 			}
-			if (slot.transport == transport)
-			{
-				return true;
-			}
+			return slot.transport == transport;
 		}
 
 		return false;

@@ -21,6 +21,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Engine.Reset();
+        UnityEngine.Random.InitState(7);
         Engine.dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Engine.dataPath);
         Engine.onLog += OnLog;

@@ -270,6 +270,13 @@ namespace NodeCanvas.Framework
             instance.UpdateGraph();
             if (!instance.isRunning) running.Remove(this);
         }
+
+        /// <summary>As NodeCanvas does by default, a disabled or destroyed owner stops its graph,
+        /// so running tasks get OnStop.</summary>
+        void OnDisable()
+        {
+            StopBehaviour();
+        }
     }
 
     public abstract class GraphOwner<T> : GraphOwner where T : Graph
