@@ -4,7 +4,6 @@ using NodeCanvas.StateMachines;
 using NodeCanvas.Tasks.Actions;
 using StandIn;
 using UnityEngine;
-using UnityStandardAssets.ImageEffects;
 
 /// <summary>
 /// The example episode, "scn_episode": a west room (the spawn, a knife, the target, a dumpster, a
@@ -92,7 +91,6 @@ public static partial class ExampleScenes
         music.AddComponent<AudioSource>();
         music.AddComponent<MusicController>().tracks = new[] { new MusicController.MusicTrackEntry { audioClip = Clip("radio", 30) } };
         GameObject cam = location.locationCamera.transform.Find("Camera").gameObject;
-        cam.AddComponent<DepthOfField>();
         cam.AddComponent<XrayGrayscaleCamera>();
         cam.AddComponent<SmoothBlur>();
         GameObject xray = Child(cam, "XrayCamera");

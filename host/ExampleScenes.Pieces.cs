@@ -5,6 +5,7 @@ using NodeCanvas.StateMachines;
 using StandIn;
 using UnityEngine;
 using UnityEngine.Audio;
+using UnityStandardAssets.ImageEffects;
 
 /// <summary>
 /// The pieces of an episode scene, one builder each, as a scene file or a prefab would hold them.
@@ -90,6 +91,7 @@ public static partial class ExampleScenes
         cam.AddComponent<Bokeh>();
         cam.AddComponent<ShadowDanceCameraEffect>();
         cam.AddComponent<OutlineEffect>();
+        cam.AddComponent<DepthOfField>();
         cam.AddComponent<DepthOfFieldInitializer>();
         return rig.AddComponent<GameCamera>();
     }

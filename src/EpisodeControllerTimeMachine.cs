@@ -9,6 +9,7 @@ public class EpisodeControllerTimeMachine : EpisodeControllerBase
 {
 	bool isPaused;
 	bool isSlowed;
+	bool isMicroSlowed;
 
 	public float levelStartTime;
 
@@ -28,7 +29,7 @@ public class EpisodeControllerTimeMachine : EpisodeControllerBase
 		{
 			Time.timeScale = Mathf.MoveTowards (Time.timeScale, 0.1f, 0.2f);
 		}
-		else
+		else if (!isMicroSlowed)
 		{
 			Time.timeScale = Mathf.MoveTowards (Time.timeScale, 1, 0.8f);
 		}
@@ -76,6 +77,7 @@ public class EpisodeControllerTimeMachine : EpisodeControllerBase
 		}
 		// Only one micro slow runs at once; a new call cuts the previous timer.
 		StopAllCoroutines ();
+		isMicroSlowed = true;
 		Time.timeScale = 1 - slowPower;
 		StartCoroutine (MicroSlowTimeCor (slowTime));
 	}
@@ -85,5 +87,6 @@ public class EpisodeControllerTimeMachine : EpisodeControllerBase
         // Real time is used because scaled time runs slower during the slowdown.
         yield return new WaitForSecondsRealtime (slowTime);
 		Time.timeScale = 1;
+		isMicroSlowed = false;
     }
 }

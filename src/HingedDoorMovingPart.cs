@@ -78,7 +78,7 @@ public class HingedDoorMovingPart : DoorMovingPart
                 // second.
                 this.transform.localRotation = Quaternion.RotateTowards(this.transform.localRotation, newRotation, this.speed * Time.deltaTime);
 
-                this.audioSource.clip = this.open;
+                this.audioSource.clip = this.isClosed ? this.close : this.open;
                 if (!audioSource.isPlaying)
                 {
                     audioSource.Play();

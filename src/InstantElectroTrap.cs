@@ -30,6 +30,8 @@ public class InstantElectroTrap : MonoBehaviour, InteractionSource
     private bool enable;
     private bool used;
 
+    private Coroutine disarmTimer;
+
     /// <summary>
     /// Damage is dealt once per character entering the trigger and not every frame.
     /// </summary>
@@ -90,7 +92,7 @@ public class InstantElectroTrap : MonoBehaviour, InteractionSource
         this.ChangeObjectActiveState(damageSparksPs, true);
 
         //через некоторое время отключим ловушку
-        StartCoroutine(DisarmTrapTimer());
+        disarmTimer = StartCoroutine(DisarmTrapTimer());
     }
 
     private void StartSounds()
@@ -174,7 +176,7 @@ public class InstantElectroTrap : MonoBehaviour, InteractionSource
 
     private void DisarmTrap()
     {
-        StopCoroutine(DisarmTrapTimer());
+        StopCoroutine(disarmTimer);
         enable = false;
         used = true;
 

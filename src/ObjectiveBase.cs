@@ -225,6 +225,9 @@ public abstract class ObjectiveBase : MonoBehaviour, Objective, Saveable
         if (currentState == ObjectiveState.FINALIZING)
             FinalizeObjective();
 
+        if (objectiveDirection != null)
+            objectiveDirection.activated = currentState == ObjectiveState.ACTIVE;
+
         isFinished = this.LoadValue<bool>("isFinished");
     }
 

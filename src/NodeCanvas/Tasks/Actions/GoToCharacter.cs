@@ -40,6 +40,7 @@ namespace NodeCanvas.Tasks.Actions
 			}
 			else
 			{
+				actor.movement.Stop();
 				EndAction(true);
 			}
 		}
