@@ -55,16 +55,13 @@ namespace NodeCanvas.BehaviourTrees
         }
     }
 
-    public abstract class BTComposite : BTNode { }
-
-    public class Sequencer : BTComposite
+    /// <summary>Runs its children in order, going on from a Running child on the next tick, until
+    /// one returns <c>stopOn</c>; when every child has run it returns the other result.</summary>
+    public abstract class BTComposite : BTNode
     {
         int lastRunning;
 
-        public Sequencer(params BTNode[] children)
-        {
-            Add(children);
-        }
+        protected abstract Status stopOn { get; }
 
         protected override Status OnExecute(Component agent, IBlackboard blackboard)
         {
@@ -74,9 +71,9 @@ namespace NodeCanvas.BehaviourTrees
                     lastRunning = i;
                     return s;
                 }
-                if (s == Status.Failure) return s;
+                if (s == stopOn) return s;
             }
-            return Status.Success;
+            return stopOn == Status.Failure ? Status.Success : Status.Failure;
         }
 
         protected override void OnReset()
@@ -85,32 +82,24 @@ namespace NodeCanvas.BehaviourTrees
         }
     }
 
+    public class Sequencer : BTComposite
+    {
+        public Sequencer(params BTNode[] children)
+        {
+            Add(children);
+        }
+
+        protected override Status stopOn => Status.Failure;
+    }
+
     public class Selector : BTComposite
     {
-        int lastRunning;
-
         public Selector(params BTNode[] children)
         {
             Add(children);
         }
 
-        protected override Status OnExecute(Component agent, IBlackboard blackboard)
-        {
-            for (int i = lastRunning; i < outConnections.Count; i++) {
-                Status s = outConnections[i].Execute(agent, blackboard);
-                if (s == Status.Running) {
-                    lastRunning = i;
-                    return s;
-                }
-                if (s == Status.Success) return s;
-            }
-            return Status.Failure;
-        }
-
-        protected override void OnReset()
-        {
-            lastRunning = 0;
-        }
+        protected override Status stopOn => Status.Success;
     }
 
     public class ActionNode : BTNode
