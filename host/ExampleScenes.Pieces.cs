@@ -289,7 +289,7 @@ public static partial class ExampleScenes
     {
         GameObject go = root ?? new GameObject("Player");
         go.transform.position = position;
-        go.tag = PlayerCharacter.TAG;
+        go.tag = "PlayerCharacter";
         go.layer = PlayerLayer;
         PlayerCharacter player = go.AddComponent<PlayerCharacter>();
         CharacterParts(player, "Player");
@@ -388,7 +388,7 @@ public static partial class ExampleScenes
         return canister;
     }
 
-    /// <summary>A door with one hinged leaf (with its Outline) in the given state.</summary>
+    /// <summary>A door with one hinged leaf (with its Outline) in the given state; its save id comes from its name.</summary>
     public static Door MakeDoor(string name, Vector3 position, Door.DoorState state)
     {
         var go = new GameObject(name);
@@ -401,6 +401,7 @@ public static partial class ExampleScenes
         leaf.speed = 180;
         leaf.movementShakeAmount = 0.05f;
         Door door = go.AddComponent<Door>();
+        door.GetComponent<UniqueId>().guidAsString = "door-" + name;
         door.currentState = state;
         door.activeZoneScale = new Vector3(2, 2, 2);
         return door;
@@ -490,11 +491,12 @@ public static partial class ExampleScenes
 
     // ---------------------------------------------------------------- objectives, actions, dialogs
 
-    /// <summary>An objective under "_Objectives" with its two (empty) action lists.</summary>
+    /// <summary>An objective under "_Objectives" with its two (empty) action lists; its save id comes from its name.</summary>
     public static T MakeObjective<T>(EpisodeController ec, string name, string text, params ObjectiveBase[] dependsOn) where T : ObjectiveBase
     {
         GameObject go = Child(ec.transform.Find("_Objectives").gameObject, name);
         T objective = go.AddComponent<T>();
+        objective.GetComponent<UniqueId>().guidAsString = "objective-" + name;
         objective.contextHelp = text;
         objective.dependsOn = new List<ObjectiveBase>(dependsOn);
         objective.onActivated = MakeActionList("_onActivatedAL", go);

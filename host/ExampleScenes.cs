@@ -18,17 +18,15 @@ public static partial class ExampleScenes
     }
 
     /// <summary>
-    /// The startup and menu scene: the app controller and the main menu with its animated visuals.
+    /// The startup and menu scene: the app controller and the main menu with its Animator.
     /// </summary>
     static void BuildMainMenu()
     {
         new GameObject("AppController").AddComponent<AppController>();
 
         var menu = new GameObject("MainMenu");
+        menu.AddComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animators/MainMenu");
         menu.AddComponent<MainMenuController>();
-        var visuals = Child(menu, "Visuals");
-        visuals.AddComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animators/MainMenu");
-        visuals.AddComponent<MainMenuAnimatorRelay>();
     }
 
     public static GameObject Child(GameObject parent, string name)

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Eases Time.timeScale toward a target each frame: 0 when paused, 0.1 when slowed, else 1. Pause
-/// takes priority over slow.
+/// takes priority over slow; a micro slow holds its time scale until it ends.
 /// </summary>
 public class EpisodeControllerTimeMachine : EpisodeControllerBase
 {

@@ -17,11 +17,9 @@ public class GameSoundManager : MonoBehaviour
 		get
 		{
 			// Found by name once and cached; Awake renames the object so the lookup can succeed.
-			// A scene without one (no noise used) gives null.
 			if (_instance == null)
 			{
-				GameObject go = GameObject.Find ("_GameSoundManager");
-				_instance = go != null ? go.GetComponent<GameSoundManager> () : null;
+				_instance = GameObject.Find ("_GameSoundManager").GetComponent<GameSoundManager> ();
 			}
 			return _instance;
 		}

@@ -15,8 +15,6 @@ using UnityEngine;
 [RequireComponent(typeof(Liftable))]
 public class PlayerCharacter : CharacterBase
 {
-	public const string TAG = "PlayerCharacter";
-
 	[HideInInspector]
 	public PlayerCharacterMovement movement;
 
@@ -37,7 +35,6 @@ public class PlayerCharacter : CharacterBase
 	public override void Init()
 	{
 		base.Init();
-		base.gameObject.tag = TAG;
 		base.gameObject.AddTag("PLAYER");
 		movement = GetComponent<PlayerCharacterMovement>();
 		movementDriver = GetComponent<PlayerCharacterMovementDriver>();

@@ -30,11 +30,6 @@ namespace Rewired
             return Reads(actionName) && Device.IsHeld(actionName);
         }
 
-        public bool GetButtonUp(string actionName)
-        {
-            return Reads(actionName) && Device.IsUp(actionName);
-        }
-
         public float GetAxis(string actionName)
         {
             return Reads(actionName) ? Device.Axis(actionName) : 0f;

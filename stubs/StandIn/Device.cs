@@ -83,11 +83,6 @@ namespace StandIn
             return Get(action).down == Time.frameCount;
         }
 
-        internal static bool IsUp(string action)
-        {
-            return Get(action).up == Time.frameCount;
-        }
-
         internal static float Axis(string action)
         {
             return IsHeld(action) ? Get(action).value : 0f;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player: the frame loop, the clock, scenes and the hooks the host and the
-// tests use (SPEC.md "StandIn hooks"). Plain, headless; see README.
+// tests use (register and load scenes, step frames, reset, the log). Plain, headless; see README.
 using System;
 using System.Collections.Generic;
 using System.IO;

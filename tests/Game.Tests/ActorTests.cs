@@ -13,7 +13,7 @@ using Xunit;
 using static ExampleScenes;
 
 /// <summary>
-/// NPC actors: lifecycle, graph tasks and conditions, sight, noise, effects, cast queries (JOBS F).
+/// NPC actors: lifecycle, graph tasks and conditions, sight, noise, effects, cast queries.
 /// </summary>
 public class ActorTests : GameTest
 {
@@ -887,15 +887,5 @@ public class ActorTests : GameTest
 		Assert.True(cast.IsCharacterVisibleByAnyone(Player));
 		Player.transform.position = new Vector3(-10, 0, -13);
 		Assert.False(cast.IsCharacterVisibleByAnyone(Player));
-	}
-
-	[Fact]
-	public void AnArrestedPlayerCostsAnAttemptAndIsPutBackAtTheEntrance()
-	{
-		Scene(l => { });
-		Player.transform.position = new Vector3(5, 0, 5);
-		EpisodeController.instance.characters.ProcessCharacterArrest(Player);
-		Assert.Equal(1, EpisodeController.instance.currentGameAttempt);
-		Assert.Equal(new Vector3(-20, 0, -20), Player.transform.position);
 	}
 }

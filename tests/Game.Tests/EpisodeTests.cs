@@ -9,7 +9,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Episode start, gameplay block, finish and arrest, tags, statistics, time control (JOBS C, R, Q, P4, A8, A9).
+/// Episode start, gameplay block, finish and arrest, tags, statistics, time control.
 /// </summary>
 public class EpisodeTests : GameTest
 {

@@ -10,7 +10,7 @@ using Xunit;
 using static ExampleScenes;
 using Object = UnityEngine.Object;
 
-/// <summary>Police, ambulance and transport events, the parking queue, sounds (JOBS J, O).</summary>
+/// <summary>Police, ambulance and transport events, the parking queue, sounds.</summary>
 public class EventTests : GameTest
 {
     static EpisodeController Ec => EpisodeController.instance;

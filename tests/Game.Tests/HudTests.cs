@@ -7,7 +7,7 @@ using Xunit;
 using static ActorTests;
 
 /// <summary>
-/// The characters' HUD and the screen markers (JOBS S), on the scenes of ActorTests.
+/// The characters' HUD and the screen markers, on the scenes of ActorTests.
 /// </summary>
 public class HudTests : GameTest
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Locations, zones, shortcuts, cameras and their effects in a running episode (JOBS D, N).
+/// Locations, zones, shortcuts, cameras and their effects in a running episode.
 /// </summary>
 public class LocationTests : GameTest
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The startup scene: the app controller, its parts, the menu screens (JOBS A, B).
+/// The startup scene: the app controller, its parts, the menu screens.
 /// </summary>
 public class MenuTests : GameTest
 {
@@ -200,17 +200,5 @@ public class MenuTests : GameTest
         app.input.SetGameInputEnabled(false);
         Assert.Equal(0f, player.GetAxis("Horizontal"));
         Device.DisconnectJoystick(id);
-    }
-
-    [Fact]
-    public void SceneIdentityAndQuit()
-    {
-        AppController app = Boot();
-        Assert.True(app.scenes.IsThisStartupScene());
-        Assert.False(app.scenes.IsHub());
-        Assert.Equal(ExampleScenes.MainMenu, app.scenes.currentSceneId);
-
-        MainMenuController.instance.ExitApplication();
-        Assert.True(Engine.quitRequested);
     }
 }

@@ -12,7 +12,7 @@ using Xunit;
 using static ExampleScenes;
 
 /// <summary>
-/// The player's controls, items, bodies and skill, health and death (JOBS E, G).
+/// The player's controls, items, bodies and skill, health and death.
 /// </summary>
 public class PlayerTests : GameTest
 {

@@ -6,7 +6,7 @@ using static ExampleScenes;
 using static PlayerTests;
 
 /// <summary>
-/// Traps, damage zones, destructibles and doors (JOBS H, I).
+/// Traps, damage zones, destructibles and doors.
 /// </summary>
 public class PropTests : GameTest
 {

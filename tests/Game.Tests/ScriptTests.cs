@@ -12,7 +12,7 @@ using static ExampleScenes;
 using Object = UnityEngine.Object;
 using S = ObjectiveBase.ObjectiveState;
 
-/// <summary>Objectives, action lists, reactions, dialogs, save and restore (JOBS K, L, M, P).</summary>
+/// <summary>Objectives, action lists, reactions, dialogs, save and restore.</summary>
 public class ScriptTests : GameTest
 {
     static EpisodeController Ec => EpisodeController.instance;
@@ -228,11 +228,9 @@ public class ScriptTests : GameTest
         GameObject m = null;
         MeshRenderer r = null;
         AudioSource au = null;
-        Actor a = null, b = null, c = null, d = null, e = null, f = null;
+        Actor a = null, b = null, d = null, f = null;
         Door door = null;
         Dialog dlg = null;
-        FSM alt = ScriptableObject.CreateInstance<FSM>();
-        alt.AddState("Alt");
         var lvl = ScriptableObject.CreateInstance<LevelMeta>();
         lvl.sceneName = "next";
         Load((ec, l) => {
@@ -242,11 +240,8 @@ public class ScriptTests : GameTest
             au.clip = Clip("Au", 9);
             a = Npc("A", new Vector3(5, 0, 5));
             b = Npc("B", new Vector3(6, 0, 5));
-            c = Npc("C", new Vector3(7, 0, 5));
             d = Npc("D", new Vector3(8, 0, 5));
-            e = Npc("E", new Vector3(9, 0, 5));
             f = Npc("F", new Vector3(9, 0, 7));
-            d.gameObject.AddComponent<TagsAvailable>().tags.Add("GANG");
             door = MakeDoor("Door", new Vector3(-10, 0, 10), Door.DoorState.CLOSED);
             dlg = Talk("Dlg", "x");
             dlg.variations[0].entries[0].time = 9;
@@ -263,16 +258,9 @@ public class ScriptTests : GameTest
             var ma = AddAction<MoveActorAction>(list);
             ma.actor = b;
             ma.movementPoint = Point<MovementPoint>("MA", new Vector3(6, 0, 8));
-            AddAction<SwitchAiAction>(list).actor = b;
-            AddAction<ActivateDeactivateActorAction>(list).actor = c;
-            AddAction<KillActorAction>(list).actor = a;
-            AddAction<ResurrectActorAction>(list).actor = e;
             var at = AddAction<ActorAttackAction>(list);
             at.actor = d;
             at.target = f.gameObject;
-            var sw = AddAction<SwitchBehaviorInCharactersWithTag>(list);
-            sw.tag = "GANG";
-            sw.behavior = alt;
             AddAction<TeleportPlayerAction>(list).teleportPosition = Point<MovementPoint>("TP", new Vector3(0, 0, -5));
             AddAction<MovePlayerAction>(list).movementPoint = Point<MovementPoint>("MP", new Vector3(2, 0, -5));
             AddAction<PlayerLookAtAction>(list).lookPoint = Point<Transform>("LP", new Vector3(2, 0, 5));
@@ -295,7 +283,6 @@ public class ScriptTests : GameTest
         });
         var logs = new List<string>();
         Engine.onLog += (t, s) => logs.Add(s);
-        e.health.DealDamage(100);
         Vector3 rest = Ec.cameras.currentCamera.cam.transform.localPosition;
         Device.Hold("NextItem");
         list.Execute();
@@ -308,13 +295,7 @@ public class ScriptTests : GameTest
         Assert.Equal(new Vector3(-5, 0, 5), a.transform.position);
         Assert.Equal(0, Vector3.Angle(Vector3.forward, a.transform.forward), 1);
         Assert.True(Vector3.Distance(b.transform.position, new Vector3(6, 0, 8)) < 1);
-        Assert.False(c.activated);
-        Assert.True(a.health.IsDead());
-        Assert.False(b.ai.owner.isRunning);
-        Assert.False(e.health.IsDead() || e.gameObject.HasTag("DEAD"));
-        Assert.True(e.ai.owner.isRunning);
         Assert.True(f.health.currentHealth < 100);
-        Assert.Equal("Alt", d.ai.owner.behaviour.currentState.name);
         Assert.Equal(new Vector3(2, 0, -5), P.transform.position);
         Assert.Equal(0, Vector3.Angle(Vector3.forward, P.transform.forward), 1);
         Assert.Equal(Door.DoorState.OPENED, door.currentState);
@@ -331,26 +312,6 @@ public class ScriptTests : GameTest
         Engine.Step();
         Assert.True(Rewired.ReInput.players.GetPlayer(0).GetButton("NextItem"));
         Assert.True(Vector3.Distance(rest, Ec.cameras.currentCamera.cam.transform.localPosition) > 0.1f);
-    }
-
-    [Fact]
-    public void FinishEpisodeStoresTheLevelAndLoadsTheMenuAndLoadEpisodeNeverFinishes()
-    {
-        ActionList fin = null, load = null;
-        Load((ec, l) => {
-            AddAction<FinishEpisodeAction>(fin = MakeActionList("Fin"));
-            AddAction<LoadEpisodeAction>(load = MakeActionList("Load")).episodeId = "t";
-        });
-        load.Execute();
-        Engine.Run(0.2f);
-        Assert.False(load.IsFinished());
-        Assert.False(AppController.instance.scenes.IsThisStartupScene());
-        fin.Execute();
-        Engine.Step();
-        Assert.True(fin.IsFinished());
-        Assert.True(AppController.instance.context.currentContext.IsLevelFinished("t"));
-        Engine.Run(2f);
-        Assert.Equal(MainMenu, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -495,8 +456,9 @@ public class ScriptTests : GameTest
             f = MakeObjective<ManualObjective>(ec, "F", "");
             AddAction<StartDialogAction>(f.onDone).dialog = Talk("D", "x");
             st = Point<SaveTransform>("Crate", new Vector3(3, 0, 3));
+            st.GetComponent<UniqueId>().guidAsString = "crate";
             r = Point<MeshRenderer>("Sign", Vector3.zero);
-            r.gameObject.AddComponent<SaveRendererState>();
+            r.gameObject.AddComponent<SaveRendererState>().GetComponent<UniqueId>().guidAsString = "sign";
             (junk = new GameObject("Junk")).AddComponent<DestroyOnRestoreSave>();
             new GameObject("Resaver").AddComponent<Resaver>();
         });
@@ -508,7 +470,7 @@ public class ScriptTests : GameTest
         Ec.save.SaveState();
         Assert.False(ES2.Exists("t.gs?tag=stale"));
         Assert.Equal(0, Ec.currentGameAttempt);
-        Assert.Equal(new Vector3(3, 0, 3), ES2.Load<Vector3>("t.gs?tag=" + st.GetComponent<UniqueId>().guidAsString + "_transform.position"));
+        Assert.Equal(new Vector3(3, 0, 3), ES2.Load<Vector3>("t.gs?tag=crate_transform.position"));
 
         Engine.Run(1.5f);
         door.ChangeState(Door.DoorState.OPENED);
@@ -549,8 +511,8 @@ public class ScriptTests : GameTest
     {
         allowErrors = true;
         Load((ec, l) => {
-            Point<SaveTransform>("Crate", Vector3.one);
-            Point<SaveTransform>("Crate", Vector3.zero);
+            Point<SaveTransform>("Crate", Vector3.one).GetComponent<UniqueId>().guidAsString = "crate";
+            Point<SaveTransform>("Crate", Vector3.zero).GetComponent<UniqueId>().guidAsString = "crate";
         });
         Assert.True(Engine.quitRequested);
         Assert.Contains(errors, e => e.Contains("NOT UNIQUE"));

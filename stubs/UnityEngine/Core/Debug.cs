@@ -19,10 +19,8 @@ namespace UnityEngine
         public static void Log(object message) => Engine.Write(LogType.Log, message);
         public static void LogWarning(object message) => Engine.Write(LogType.Warning, message);
         public static void LogError(object message) => Engine.Write(LogType.Error, message);
-        public static void LogFormat(string format, params object[] args) => Engine.Write(LogType.Log, string.Format(format, args));
         public static void LogException(Exception exception) => Engine.Write(LogType.Exception, exception);
 
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
 }

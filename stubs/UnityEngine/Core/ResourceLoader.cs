@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine: reads the JSON resources (prefabs as templates, assets, engine assets),
-// the format is in SPEC.md "Resources". Plain, headless; see README.
+// Stand-in for the Unity engine: reads the JSON resources (prefabs as templates, assets, engine assets):
+// a prefab lists its components with their fields by name and its children, an asset names its type
+// and fields, and { "asset": "path" } refers to another resource. Plain, headless; see README.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -14,8 +14,6 @@ namespace UnityEngine.SceneManagement
         public string name => data?.name;
         public bool isLoaded => data != null && data.isLoaded;
 
-        public bool IsValid() => data != null;
-
         /// <summary>The root objects of the scene, in creation order.</summary>
         public GameObject[] GetRootGameObjects()
         {

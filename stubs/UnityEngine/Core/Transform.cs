@@ -61,8 +61,6 @@ namespace UnityEngine
         static Vector3 Divide(Vector3 v, Vector3 s) =>
             new Vector3(s.x != 0f ? v.x / s.x : 0f, s.y != 0f ? v.y / s.y : 0f, s.z != 0f ? v.z / s.z : 0f);
 
-        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-
         public void LookAt(Vector3 worldPosition)
         {
             Vector3 dir = worldPosition - position;
@@ -90,8 +88,6 @@ namespace UnityEngine
 
         public int childCount => children.Count;
 
-        public Transform GetChild(int index) => children[index];
-
         public void SetParent(Transform parent) => SetParent(parent, true);
 
         public void SetParent(Transform newParent, bool worldPositionStays)
@@ -114,13 +110,6 @@ namespace UnityEngine
                 m_LocalScale = (object)newParent == null ? scale : Divide(scale, newParent.lossyScale);
             }
             Lifecycle.ActivityChanged(go, wasLive);
-        }
-
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; (object)t != null; t = t.m_Parent)
-                if (t == parent) return true;
-            return false;
         }
 
         /// <summary>Finds a descendant by name or slash path ("A/B/C"), inactive ones included.</summary>

@@ -48,16 +48,6 @@ namespace UnityEngine
             return hits.ToArray();
         }
 
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(start, end - start, Vector3.Distance(start, end), layerMask);
-        }
-
-        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(start, end - start, out hitInfo, Vector3.Distance(start, end), layerMask);
-        }
-
         /// <summary>Colliders whose box lies within radius of position.</summary>
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
         {

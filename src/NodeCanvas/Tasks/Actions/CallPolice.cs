@@ -8,7 +8,7 @@ namespace NodeCanvas.Tasks.Actions
 	/// The actor phones the police about the suspect: the phone sign and a red sight line toward the
 	/// suspect show for 3 seconds, and a police event starts unless one is already running.
 	/// </summary>
-	[Category("PartyHard2/Alerts")]
+	[Category("Alerts")]
 	[Name("Call Police")]
 	public class CallPolice : ActionTask
 	{
