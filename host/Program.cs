@@ -36,7 +36,7 @@ public static class Program
     }
 
     /// <summary>
-    /// One script line: wait SECONDS | press ACTION | hold ACTION [VALUE] | release ACTION |
+    /// One script line: wait SECONDS | press ACTION | key KEY | hold ACTION [VALUE] | release ACTION |
     /// send OBJECT METHOD [ARGUMENT] | show OBJECT. Blank lines and # comments are skipped.
     /// </summary>
     public static void Play(string line)
@@ -53,6 +53,10 @@ public static class Program
                 break;
             case "press":
                 Device.Press(word[1]);
+                Engine.Step();
+                break;
+            case "key":
+                Engine.keysDown.Add((KeyCode)Enum.Parse(typeof(KeyCode), word[1]));
                 Engine.Step();
                 break;
             case "hold":

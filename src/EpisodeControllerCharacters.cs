@@ -88,8 +88,8 @@ public class EpisodeControllerCharacters : EpisodeControllerBase {
 	}
 	
 	/// <summary>
-	/// Removing DEAD only drops the body from deadBodiesList; it does not put the character back
-	/// into charactersList or actorsList.
+	/// Removing DEAD drops the body from deadBodiesList; a risen actor goes back into
+	/// charactersList and actorsList, the player is not put back.
 	/// </summary>
 	private void OnDeadTagRemoved( GameObject go, string tag ){
 		if (tag != "DEAD") return;
@@ -105,6 +105,8 @@ public class EpisodeControllerCharacters : EpisodeControllerBase {
 		}
 		
 		deadBodiesList.Remove(actor);
+		charactersList.Add(actor);
+		actorsList.Add(actor);
 	}
 
 	public void Launch(){

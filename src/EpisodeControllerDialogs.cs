@@ -6,6 +6,7 @@ using NodeCanvas.Tasks.Actions;
 public class EpisodeControllerDialogs : EpisodeControllerBase {
 	
 	private bool playing = false;
+	private Dialog.DialogEntry currentEntry;
 	
 	public const string DIALOGS_ROOT = "_Dialogs";
 	
@@ -13,8 +14,16 @@ public class EpisodeControllerDialogs : EpisodeControllerBase {
 		return playing;
 	}
 	
+	/// <summary>
+	/// Leaves what the dialog's own end leaves: the line hidden and the "Dialogs" block released
+	/// (a key that is not held is ignored, so a non-blocking dialog changes nothing there).
+	/// </summary>
 	public void StopPlaying(){
 		StopAllCoroutines();
+		if (playing){
+			HideCorrectViewer( currentEntry );
+			episodeController.UnblockGameplay( "Dialogs" );
+		}
 		playing = false;
 	}
 	
@@ -49,6 +58,7 @@ public class EpisodeControllerDialogs : EpisodeControllerBase {
 	public IEnumerator PlayDialogVariationCor(Dialog.DialogVariation variation, bool blocking, Dialog.DialogEndedCallback callback){
 		playing = true;
 		foreach( Dialog.DialogEntry entry in variation.entries ){
+			currentEntry = entry;
 			ShowCorrectViewer( entry );
 			if (blocking ){
 				// A blocking dialog waits for the jump input on each entry instead of the entry

@@ -52,6 +52,7 @@ namespace StandIn
             Screen.SetResolution(1920, 1080, true);
             quitRequested = false;
             keysDown.Clear();
+            GUI.lastLabelText = null;
             Device.Clear();
         }
 
@@ -87,7 +88,7 @@ namespace StandIn
         /// <summary>A template object in no scene: never updated or found, never awake; Instantiate gives live clones.</summary>
         public static GameObject NewPrefab(string name) => GameObject.NewTemplate(name, typeof(Transform));
 
-        /// <summary>One frame: clock, scene loads, triggers, Start, Update, coroutines, LateUpdate, end of frame.</summary>
+        /// <summary>One frame: clock, scene loads, triggers, Start, Update, coroutines, LateUpdate, OnGUI, end of frame.</summary>
         public static void Step()
         {
             Time.frameCount++;
@@ -112,6 +113,8 @@ namespace StandIn
             Coroutines.Resume(false);
             foreach (Component c in frame)
                 if (c.started && Runs(c)) Messages.Call(c, "LateUpdate");
+            foreach (Component c in frame)
+                if (c.started && Runs(c)) Messages.Call(c, "OnGUI");
             Coroutines.Resume(true);
             Lifecycle.FlushDestroyed();
             keysDown.Clear();

@@ -311,6 +311,15 @@ public class EpisodeTests : GameTest
     }
 
     [Fact]
+    public void TheFpsOverlayLabelsTheSmoothedFrameTime()
+    {
+        Small(l => new GameObject("FPSDisplay").AddComponent<FPSDisplay>());
+        Engine.Run(3f);
+        Assert.Equal("33.3 ms (30 fps)", GUI.lastLabelText);
+        Assert.Equal(21, GUI.lastLabelStyle.fontSize);
+    }
+
+    [Fact]
     public void StatisticsCountKillsOfMortalAndTargetActors()
     {
         Actor a = null, b = null;

@@ -340,6 +340,26 @@ public class EventTests : GameTest
         Assert.Equal(1, Flushes());
     }
 
+    [Fact]
+    public void TheMusicControllerPlaysTheNextTrackOnOAndMutesOnP()
+    {
+        AudioSource radio = null;
+        Load(() => {
+            radio = new GameObject("Radio").AddComponent<AudioSource>();
+            radio.gameObject.AddComponent<MusicController>().tracks = new[] {
+                new MusicController.MusicTrackEntry { audioClip = Clip("A", 30) },
+                new MusicController.MusicTrackEntry { audioClip = Clip("B", 30), soundVolume = 0.5f } };
+        });
+        Program.Play("key O");
+        Assert.Equal("B", radio.clip.name);
+        Assert.Equal(0.5f, radio.volume);
+        Program.Play("key O");
+        Assert.Equal("A", radio.clip.name);
+        Assert.True(radio.isPlaying);
+        Program.Play("key P");
+        Assert.True(radio.mute);
+    }
+
     [ParadoxNotion.Design.EventReceiver("OnCustomEvent")]
     class Ear : NodeCanvas.Framework.ConditionTask
     {

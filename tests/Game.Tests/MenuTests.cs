@@ -136,6 +136,7 @@ public class MenuTests : GameTest
         // After a full round the first loop plays again.
         var playing = app.GetComponents<AudioSource>().Where(s => s.isPlaying && s.volume > 0.5f).Select(s => s.clip).ToList();
         Assert.Contains(loops[0], playing);
+        Assert.All(app.GetComponents<AudioSource>(), s => Assert.InRange(s.volume, 0f, 1f));
     }
 
     [Fact]

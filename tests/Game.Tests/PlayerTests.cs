@@ -602,5 +602,7 @@ public class PlayerTests : GameTest
 		Assert.True(a.ai.owner.isRunning);
 		Assert.False(p.carrier.IsCarrying());
 		Assert.Empty(EpisodeController.instance.characters.deadBodiesList);
+		Assert.Contains(a, EpisodeController.instance.characters.GetAllActors());
+		Assert.Contains(a, EpisodeController.instance.characters.GetAllCharacters());
 	}
 }

@@ -415,7 +415,9 @@ public class ScriptTests : GameTest
         Dialog d = null;
         Load((ec, l) => {
             d = MakeDialog("D", null, Me, "long");
+            d.blocking = true;
         });
+        Device.Hold("NextItem");
         var line = new Dialog.DialogEntry { source = Me, text = "line", time = 1 };
         d.variations[0].entries[0].time = 5;
         d.Play();
@@ -423,8 +425,11 @@ public class ScriptTests : GameTest
         Ec.dialogs.PlayDialogEntry(line);
         Engine.Step();
         Assert.Equal("long", Said());
+        Assert.False(Rewired.ReInput.players.GetPlayer(0).GetButton("NextItem"));
         Ec.dialogs.StopPlaying();
         Assert.False(Ec.dialogs.DialogIsPlaying());
+        Assert.Null(Said());
+        Assert.True(Rewired.ReInput.players.GetPlayer(0).GetButton("NextItem"));
         Ec.dialogs.PlayDialogEntry(line);
         Engine.Step();
         Assert.Equal("line", Said());

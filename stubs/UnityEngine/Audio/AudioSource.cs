@@ -23,7 +23,7 @@ namespace UnityEngine
         public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
         public bool loop { get { return m_Loop; } set { m_Loop = value; } }
         public bool mute { get { return m_Mute; } set { m_Mute = value; } }
-        public float volume { get { return m_Volume; } set { m_Volume = value; } }
+        public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
         public float pitch { get { return m_Pitch; } set { m_Pitch = value; } }
         public float spatialBlend { get { return m_SpatialBlend; } set { m_SpatialBlend = value; } }
         public float dopplerLevel { get { return m_DopplerLevel; } set { m_DopplerLevel = value; } }
