@@ -419,7 +419,6 @@ public class ScriptTests : GameTest
         });
         Device.Hold("NextItem");
         var line = new Dialog.DialogEntry { source = Me, text = "line", time = 1 };
-        d.variations[0].entries[0].time = 5;
         d.Play();
         Engine.Step();
         Ec.dialogs.PlayDialogEntry(line);
