@@ -32,7 +32,7 @@ public static partial class ExampleScenes
         MakeVisibilityZone(location, new Vector3(20, 0, 4), new Vector3(6, 4, 6), roof);
         CameraHandler closeUp = MakeCameraHandler("CloseUpHandler", 1, new Vector3(0, 8, -4), 65);
         MakeCameraZone(location, new Vector3(-4, 0, 4), new Vector3(3, 4, 3), closeUp);
-        MakeTagDealerZone(location, new Vector3(26, 0, 4), new Vector3(3, 4, 3), "PLAYER", "INTRUDER", "STAFF");
+        MakeTagDealerZone(location, new Vector3(26, 0, 4), new Vector3(3, 4, 3), "STAFF", "INTRUDER", "PLAYER");
         GameObject inside = MakeWall("StoreShelves", new Vector3(-4, 0, -8), new Vector3(1, 1, 1));
         GameObject outside = MakeWall("StoreRoof", new Vector3(-4, 3, -8), new Vector3(3, 0.2f, 3));
         MakeRoomHider(location, new Vector3(-4, 0, -8), new Vector3(3, 4, 3), inside, outside);

@@ -128,8 +128,8 @@ public static partial class ExampleScenes
     }
 
     /// <summary>
-    /// Tags the player with appliedTag while inside when he has bannedTag (e.g. PLAYER) and not
-    /// allowedTag; the tag goes on the way out.
+    /// Tags the player with appliedTag while inside when he has allowedTag (e.g. PLAYER) and not
+    /// bannedTag; the tag goes on the way out.
     /// </summary>
     public static TriggerTagDealer MakeTagDealerZone(Location location, Vector3 position, Vector3 size, string bannedTag, string appliedTag, string allowedTag)
     {
@@ -209,7 +209,7 @@ public static partial class ExampleScenes
         CameraHandler handler = go.AddComponent<CameraHandler>();
         handler.priority = priority;
         PlayerChaseCameraMotor motor = go.AddComponent<PlayerChaseCameraMotor>();
-        motor.speed = 0.5f;
+        motor.speed = 15;
         motor.shift = shift;
         return handler;
     }

@@ -102,6 +102,7 @@ public class AudioFilterTrigger : MonoBehaviour {
             mixer.GetFloat("cutoffFreq", out currentCutoffFreq);
             targetCutoffFreq = toFreq;
             triggered = true;
+            t = 0;
         }
     }
 
@@ -109,11 +110,11 @@ public class AudioFilterTrigger : MonoBehaviour {
     {
         if (triggered)
         {
-            // t grows in scaled seconds and the lerp factor is clamped to 1, so a transition lasts
-            // about 1 s and stalls while timeScale is 0.
+            // t is the share of transitionTime passed in scaled seconds, clamped to 1 for the lerp,
+            // so a transition lasts transitionTime and stalls while timeScale is 0.
             if (t <= 1)
             {
-                t += Time.deltaTime;
+                t += Time.deltaTime / transitionTime;
                 mixer.SetFloat("cutoffFreq", Mathf.Lerp(currentCutoffFreq, targetCutoffFreq, Mathf.Clamp01(t)));
             }
             else

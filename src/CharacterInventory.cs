@@ -49,13 +49,13 @@ public class CharacterInventory : CharacterBase
 
     private void AddReplaceItem(ItemBase item)
     {
-        // When full, frees a slot first: the last slot if the current item is marked undropppable,
-        // else the current item.
+        // When full, frees a slot first: the last slot (the one before it when the current item
+        // is there) if the current item is marked undropppable, else the current item.
         if (IsInventoryFull())
         {
             if (GetCurrentItem().undropppable)
             {
-                DropItem(MAX_INVENTORY_SIZE - 1);
+                DropItem(currentItemIndex == MAX_INVENTORY_SIZE - 1 ? MAX_INVENTORY_SIZE - 2 : MAX_INVENTORY_SIZE - 1);
             }
             else
             {

@@ -36,8 +36,8 @@ public class CrossFader : MonoBehaviour {
 		muteFader.OnUpdate();
 		volumeFader.OnUpdate();
 
-		// Volumes are written only while a fade runs and keep their last values when idle.
-		if(volumeFader.Active) {
+		// Volumes are written only while a fade or a mute runs and keep their last values when idle.
+		if(volumeFader.Active || muteFader.Active) {
 			sources[0].volume = muteFader.Volume * volumeFader.Volume;
 			sources[1].volume = muteFader.Volume * (1.0f - volumeFader.Volume);
 		}

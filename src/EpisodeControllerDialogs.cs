@@ -7,6 +7,7 @@ public class EpisodeControllerDialogs : EpisodeControllerBase {
 	
 	private bool playing = false;
 	private Dialog.DialogEntry currentEntry;
+	private Dialog.DialogEndedCallback currentCallback;
 	
 	public const string DIALOGS_ROOT = "_Dialogs";
 	
@@ -15,14 +16,18 @@ public class EpisodeControllerDialogs : EpisodeControllerBase {
 	}
 	
 	/// <summary>
-	/// Leaves what the dialog's own end leaves: the line hidden and the "Dialogs" block released
-	/// (a key that is not held is ignored, so a non-blocking dialog changes nothing there).
+	/// Leaves what the dialog's own end leaves: the line hidden, the "Dialogs" block released (a
+	/// key that is not held is ignored, so a non-blocking dialog changes nothing there) and the
+	/// callback called.
 	/// </summary>
 	public void StopPlaying(){
 		StopAllCoroutines();
 		if (playing){
 			HideCorrectViewer( currentEntry );
 			episodeController.UnblockGameplay( "Dialogs" );
+			if ( currentCallback != null ){
+				currentCallback();
+			}
 		}
 		playing = false;
 	}
@@ -57,6 +62,7 @@ public class EpisodeControllerDialogs : EpisodeControllerBase {
 	
 	public IEnumerator PlayDialogVariationCor(Dialog.DialogVariation variation, bool blocking, Dialog.DialogEndedCallback callback){
 		playing = true;
+		currentCallback = callback;
 		foreach( Dialog.DialogEntry entry in variation.entries ){
 			currentEntry = entry;
 			ShowCorrectViewer( entry );

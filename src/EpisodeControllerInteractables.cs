@@ -61,6 +61,7 @@ public class EpisodeControllerInteractables : EpisodeControllerBase {
 	
 	public IEnumerable<T> GetAllObjects<T>() where T:MonoBehaviour {
 		return 	from io in _interactableObjects
+				where io!=null
 				let c=io.GetComponent<T>()
 				where c!=null
 				select c;

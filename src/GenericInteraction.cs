@@ -42,6 +42,10 @@ public class GenericInteraction : Interaction
     public virtual void ActivateInteraction(GameObject activator)
     {
         this.callback(activator);
+        if (this.outlinedTarget != null && this.outlinedTarget.onUsed != null)
+        {
+            this.outlinedTarget.onUsed();
+        }
     }
 
     public int GetPriority()

@@ -14,6 +14,12 @@ public class InteractableObject : MonoBehaviour, InteractionSource
     public Transform hudHook;
     public string contextHelp;
 
+    public delegate void OnUsed();
+    /// <summary>
+    /// Called after any of its interactions is activated.
+    /// </summary>
+    public OnUsed onUsed;
+
     public List<Outline> higlightOutlines = new List<Outline>();
     private List<InteractionSource> interactionSources = new List<InteractionSource>();
 

@@ -34,8 +34,8 @@ public class LevelShortcut : MonoBehaviour {
 	
 	public void UseCallback (PlayerCharacter user, LevelShortcutEntrance entrance){
 		
-		// One user at a time, and a locked shortcut ignores use entirely.
-		if(beingUsed || locked){
+		// One user at a time, only the player, and a locked shortcut ignores use entirely.
+		if(beingUsed || locked || user == null){
 			return;
 		}
 		

@@ -51,9 +51,7 @@ public class PlayerChaseCameraMotor : CameraMotor
 		Quaternion quaternion = Quaternion.Euler(base.transform.rotation.eulerAngles.x, originalAngle + num, base.transform.rotation.eulerAngles.z);
 		if (secondTransformToFollow == null || Vector3.Distance(secondTransformToFollow.position, characterTransform.position) > secondaryFollowDistance)
 		{
-			// The step here is speed per frame, not scaled by deltaTime, unlike the shared-framing
-			// branch below.
-			base.transform.position = Vector3.MoveTowards(base.transform.position, characterTransform.position + shift, speed);
+			base.transform.position = Vector3.MoveTowards(base.transform.position, characterTransform.position + shift, speed * Time.deltaTime);
 			base.transform.rotation = Quaternion.Lerp(base.transform.rotation, quaternion, speed * Time.deltaTime);
 		}
 		else

@@ -18,8 +18,7 @@ public class TriggerTagDealer : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// An empty or null list counts as a match. That makes an empty banned list match everyone, and
-	/// an empty allowed list match everyone as well.
+	/// An empty or null list counts as a match, so an empty allowed list lets everyone in.
 	/// </summary>
 	private bool HasTags (GameObject go, List<string> tags) {
 		if (tags == null || tags.Count == 0)
@@ -42,9 +41,9 @@ public class TriggerTagDealer : MonoBehaviour {
 	private void OnTriggerEnter (Collider other) {
 		// This checks that the other object's layer bit is part of layerMask.
 		if (activated && layerMask == (layerMask | (1 << other.gameObject.layer))) {
-			// Tags are applied only when the object has a banned tag and has none of the allowed
-			// tags. An empty allowed list matches everyone, so it blocks every object.
-			if (HasTags(other.gameObject, bannedTags) && !HasTags(other.gameObject, allowedTags)) {
+			// Tags are applied only when the object has an allowed tag and none of the banned
+			// tags; an empty banned list bans no one.
+			if (HasTags(other.gameObject, allowedTags) && !bannedTags.Any(tag => AllTheTags.HasTag(other.gameObject, tag))) {
 				ApplyTags(other.gameObject);
 			}
 		}

@@ -119,8 +119,7 @@ public class UiController : MonoBehaviour {
     }
 
     /// <summary>
-    /// The current screen stays visible. A different earlier overlay is not hidden here; it only
-    /// stops being the tracked one.
+    /// The current screen stays visible; a different earlier overlay is hidden.
     /// </summary>
     public void ShowOverlayScreen(string identifier)
     {
@@ -138,6 +137,7 @@ public class UiController : MonoBehaviour {
             return;
         }
        
+        HideOverlayScreen();
         newScreen.Show();
 
         currentOverlayScreen = newScreen;

@@ -30,11 +30,11 @@ public class UiRestrictInsideParent : MonoBehaviour {
         rt.GetWorldCorners(corners);
         canvasRt.GetWorldCorners(canvasCorners);
 
-        // The left bound is world x 0. For a left corner at -15 with no offset distance, the panel
-        // moves +15.
-        if (corners[0].x - offestDistance < 0)
+        // The left bound is the grandparent's left corner. For a left corner 15 beyond it with no
+        // offset distance, the panel moves +15.
+        if (corners[0].x - offestDistance < canvasCorners[0].x)
         {
-            offsetX = -corners[0].x + offestDistance;
+            offsetX = canvasCorners[0].x - corners[0].x + offestDistance;
             transform.position = new Vector3(transform.position.x + offsetX - offestDistance, transform.position.y, transform.position.z);
         } else if (corners[2].x + offestDistance > canvasCorners[2].x)
         {

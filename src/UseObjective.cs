@@ -8,15 +8,17 @@ public class UseObjective : ObjectiveBase
     protected override void BeforeInit()
     {
         if (interactable != null)
+        {
             CreateObjectiveDirection(interactable.transform, this);
+            interactable.onUsed += OnUsed;
+        }
     }
 
     /// <summary>
-    /// Finishes on the first active update whenever an interactable is assigned.
+    /// Finishes once the interactable has been used.
     /// </summary>
-    public override void Process()
+    private void OnUsed()
     {
-        if (interactable != null)
-            isFinished = true;
+        isFinished = true;
     }
 }

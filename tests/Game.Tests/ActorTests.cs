@@ -519,6 +519,13 @@ public class ActorTests : GameTest
 		Assert.True(g.ai.knowsPlayer);
 		Assert.False(Meter(g));
 
+		// A run again waits the whole delay; a run broken off by the tree ends its watch.
+		g.ai.StopAi();
+		g.ai.StartAi();
+		Engine.Run(0.3f);
+		Assert.Equal(Status.Running, St(g));
+		Start(g, Fsm());
+		Assert.False(Meter(g));
 		Start(g, Fsm(task));
 		MakeWall("W", new Vector3(2.5f, 0, 0), new Vector3(0.5f, 4, 8));
 		Engine.Run(0.2f);

@@ -238,7 +238,7 @@ public class EpisodeTests : GameTest
     }
 
     [Fact]
-    public void TheTagDealerTagsUnallowedIntrudersWhileInside()
+    public void TheTagDealerTagsAllowedUnbannedCharactersWhileInside()
     {
         EpisodeController ec = Play();
         PlayerCharacter p = ec.characters.playerCharacter;
@@ -266,10 +266,10 @@ public class EpisodeTests : GameTest
         Engine.Run(0.2f);
 
         dealer.allowedTags.Clear();
-        p.gameObject.RemoveTag("STAFF");
+        dealer.bannedTags.Clear();
         p.transform.position = inside;
         Engine.Run(0.2f);
-        Assert.False(p.gameObject.HasTag("INTRUDER"));
+        Assert.True(p.gameObject.HasTag("INTRUDER"));
     }
 
     [Fact]

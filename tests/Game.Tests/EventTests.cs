@@ -304,6 +304,9 @@ public class EventTests : GameTest
         Assert.Equal(800, Cut(0.5f), 1);
         Assert.Equal(22000, Cut(-5), 1);
         Assert.Equal(22000, Cut(0.5f), 1);
+        f.transitionTime = 2;
+        Cut(-5);
+        Assert.InRange(Cut(-2.6f), 801, 21999);
     }
 
     [Fact]

@@ -160,10 +160,12 @@ public class LocationTests : GameTest
     }
 
     [Fact]
-    public void ALockedShortcutIgnoresUse()
+    public void ALockedShortcutIgnoresUseAndAnActorCannotUseIt()
     {
         Play();
         LevelShortcut vent = Object.FindObjectOfType<LevelShortcut>();
+        vent.entranceA.GetInteractions(null)[0].ActivateInteraction(Find<Actor>("Guard").gameObject);
+        Assert.False(vent.beingUsed);
         vent.lockable.DealDamage(10);
         Assert.True(vent.locked);
         Crawl(vent.entranceA);
@@ -219,6 +221,12 @@ public class LocationTests : GameTest
 
         Assert.True(yaw > 0.1f && yaw <= 3f);
         Assert.Equal(Player.transform.position + new Vector3(0, 14, -8), handler.position);
+
+        // Its step is speed per second.
+        Vector3 from = handler.position;
+        Player.transform.position += new Vector3(5, 0, 0);
+        Engine.Step();
+        Assert.Equal(handler.GetComponent<PlayerChaseCameraMotor>().speed * Engine.frameTime, (handler.position - from).magnitude, 3);
     }
 
     [Fact]

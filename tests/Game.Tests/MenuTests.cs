@@ -97,6 +97,13 @@ public class MenuTests : GameTest
 
         Assert.Equal(3, warnings.Count);
         Assert.True(Active("MainMenuUi"));
+
+        // A second overlay replaces the first.
+        UiController.instance.ShowOverlayScreen(TechnicalUi.instance.identifier);
+        UiController.instance.ShowOverlayScreen(GameLoaderUi.instance.identifier);
+        UiController.instance.HideOverlayScreen();
+        Engine.Run(0.5f);
+        Assert.False(Active("TechnicalUi"));
     }
 
     [Fact]
@@ -120,6 +127,11 @@ public class MenuTests : GameTest
         sounds.mainMixer.GetFloat("EffectsVolume", out float silent);
         Assert.Equal(0f, full, 3);
         Assert.Equal(-80f, silent, 3);
+
+        Engine.Run(1.5f);
+        app.GetComponent<CrossFader>().Mute(0.1f);
+        Engine.Run(0.5f);
+        Assert.All(app.GetComponents<AudioSource>().Take(2), s => Assert.Equal(0f, s.volume));
     }
 
     [Fact]

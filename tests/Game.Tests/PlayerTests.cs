@@ -167,9 +167,13 @@ public class PlayerTests : GameTest
 		Assert.Same(k[0], inv.items[3]);
 		Assert.Same(k[3], inv.items[1]);
 		Assert.Equal(3, inv.currentItemIndex);
+		k[0].undropppable = true;
+		inv.TakeItem(k[2]);
+		Assert.Same(k[0], inv.items[3]);
+		Assert.Same(k[2], inv.items[2]);
 
-		k[2].GetInteractions(P)[0].ActivateInteraction(new GameObject("NoInventory"));
-		Assert.False(k[2].ItemPicked());
+		k[1].GetInteractions(P)[0].ActivateInteraction(new GameObject("NoInventory"));
+		Assert.False(k[1].ItemPicked());
 	}
 
 	[Fact]

@@ -124,7 +124,8 @@ public class ScriptTests : GameTest
             var nf = MakeObjective<FinishLevelObjective>(ec, "O9", "");
             nf.level = lvl;
             var use = MakeObjective<UseObjective>(ec, "O10", "");
-            use.interactable = bin.GetComponent<InteractableObject>();
+            use.interactable = can.GetComponent<InteractableObject>();
+            o.Add(use);
             never1 = MakeObjective<ActorDeathObjective>(ec, "N1", "");
             never2 = MakeObjective<UseObjective>(ec, "N2", "");
             MakeObjective<GoToLocationObjective>(ec, "N3", "");
@@ -132,7 +133,6 @@ public class ScriptTests : GameTest
         Assert.Contains(warnings, w => w.Contains("N3"));
         Assert.All(o, x => Assert.Equal(S.ACTIVE, x.GetState()));
         Assert.Equal(S.FINISHED, Ec.transform.Find("_Objectives/O9").GetComponent<ObjectiveBase>().GetState());
-        Assert.Equal(S.FINISHED, Ec.transform.Find("_Objectives/O10").GetComponent<ObjectiveBase>().GetState());
         Assert.Equal("Kill 0/2", kill.GetText());
         var dirs = Object.FindObjectsOfType<ObjectiveDirection>();
         Assert.True(dirs.Single(d => d.toFollow == zone.transform).activated);
@@ -147,6 +147,7 @@ public class ScriptTests : GameTest
         door.ChangeState(Door.DoorState.OPENED);
         bin.onBodyContained();
         can.onExploded();
+        can.GetComponent<InteractableObject>().GetActiveInteractions(P).First().ActivateInteraction(P.gameObject);
         AppController.instance.context.currentContext.hubStateId = 2;
         AppController.instance.context.currentContext.MarkLevelFinished("lvl");
         Engine.Run(0.5f);
@@ -419,13 +420,15 @@ public class ScriptTests : GameTest
         });
         Device.Hold("NextItem");
         var line = new Dialog.DialogEntry { source = Me, text = "line", time = 1 };
-        d.Play();
+        int calls = 0;
+        d.Play(() => calls++);
         Engine.Step();
         Ec.dialogs.PlayDialogEntry(line);
         Engine.Step();
         Assert.Equal("long", Said());
         Assert.False(Rewired.ReInput.players.GetPlayer(0).GetButton("NextItem"));
         Ec.dialogs.StopPlaying();
+        Assert.Equal(1, calls);
         Assert.False(Ec.dialogs.DialogIsPlaying());
         Assert.Null(Said());
         Assert.True(Rewired.ReInput.players.GetPlayer(0).GetButton("NextItem"));

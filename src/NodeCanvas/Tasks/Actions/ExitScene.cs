@@ -28,8 +28,9 @@ namespace NodeCanvas.Tasks.Actions
 				} else if (playerCharacter != null) {
 					EpisodeController.instance.characters.ProcessCharacterArrest(playerCharacter);
 				} else {
-					// Carrying anything else returns before removal, so the carrier stays in the
+					// Carrying anything else fails before removal, so the carrier stays in the
 					// game.
+					EndAction(false);
 					return;
 				}
 			}

@@ -41,9 +41,10 @@ namespace NodeCanvas.Tasks.Actions
 				return;
 			}
 
-			// The output is cleared first, so a failed or broken-off notice leaves no suspect from
-			// a previous run.
+			// The output and the count are cleared first, so a failed or broken-off notice leaves no
+			// suspect from a previous run, and each run waits the whole noticeDelay.
 			blackboard.SetValue(intoVar, null);
+			noticeIncrement = 0.0f;
 
 			suspect = actor.sensor.GetVisibleSuspectsAroundBody(agent.transform, body.value.transform);
 
@@ -87,6 +88,16 @@ namespace NodeCanvas.Tasks.Actions
 				actor.hud.NoticingProgressOnEnd(false);
 
 				EndAction(false);
+			}
+		}
+
+		protected override void OnStop()
+		{
+			// Also runs when the tree breaks off the watch: movement resumes and the meter goes.
+			if (null != actor && null != suspect)
+			{
+				actor.movement.Resume();
+				actor.hud.NoticingProgressOnEnd(false);
 			}
 		}
 
