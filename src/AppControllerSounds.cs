@@ -100,6 +100,7 @@ public class AppControllerSounds : AppControllerBase {
 	/// Starts the first gameplay track.
 	/// </summary>
 	public void StartFirstGameplayTrack() {
+		songIndex = 0;
 		gameplaySource.CrossFadeTrack(gameplayLoops[0], 0.1f, true); // always start with the first track
 	}
 

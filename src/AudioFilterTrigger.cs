@@ -128,7 +128,7 @@ public class AudioFilterTrigger : MonoBehaviour {
 
     void OnDrawGizmos()
     {
-        Gizmos.matrix = Matrix4x4.TRS(transform.localPosition, transform.localRotation, transform.localScale);
+        Gizmos.matrix = transform.localToWorldMatrix;
 
         // The blue half-box is at -z, the cyan one at +z, and the line points along +z.
         Gizmos.color = new Color(0.0f, 0.0f, 1.0f, 0.2f);

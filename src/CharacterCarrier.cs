@@ -70,6 +70,7 @@ public class CharacterCarrier : CharacterBase
 			currentLiftable.lifted = false;
 			animations.ShowLayDown();
 			currentLiftable.ShowLayDown();
+			currentLiftable.ownerCarrier = null;
 			currentLiftable = null;
 		}
 	}

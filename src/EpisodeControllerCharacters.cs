@@ -61,6 +61,11 @@ public class EpisodeControllerCharacters : EpisodeControllerBase {
 		AllTheTags.onTagRemoved += OnDeadTagRemoved;
 	}
 
+	void OnDestroy(){
+		AllTheTags.onTagAdded -= OnDeadTagAdded;
+		AllTheTags.onTagRemoved -= OnDeadTagRemoved;
+	}
+
 	/// <summary>
 	/// A dead actor leaves both actorsList and charactersList, so it no longer launches, stops or
 	/// sees.

@@ -51,8 +51,10 @@ public class InstantElectroTrap : MonoBehaviour, InteractionSource
         {
             Debug.LogWarning("No trigger is attached to this Trap " + this.gameObject.name);
         }
-
-        this.trigger.isTrigger = true;
+        else
+        {
+            this.trigger.isTrigger = true;
+        }
     }
 
     public List<Interaction> GetInteractions(CharacterBase user)

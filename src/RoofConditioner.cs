@@ -27,8 +27,10 @@ public class RoofConditioner : MonoBehaviour, InteractionSource
         {
             Debug.LogWarning("No trigger is attached to this Trap " + this.gameObject.name);
         }
-
-        this.trigger.isTrigger = true;
+        else
+        {
+            this.trigger.isTrigger = true;
+        }
     }
 
     public List<Interaction> GetInteractions(CharacterBase user)

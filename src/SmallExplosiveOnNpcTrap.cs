@@ -28,8 +28,10 @@ public class SmallExplosiveOnNpcTrap : MonoBehaviour, InteractionSource
         {
             Debug.LogWarning("No trigger is attached to this Trap " + this.gameObject.name);
         }
-
-        this.trigger.isTrigger = true;
+        else
+        {
+            this.trigger.isTrigger = true;
+        }
 
         this.explodable = this.GetComponent<Explodable>();
         // Stays unable to explode until a character walks into the armed trigger.

@@ -66,9 +66,7 @@ public class TriggerTagDealer : MonoBehaviour {
 	}
 
 	private void OnDrawGizmos () {
-		// The matrix is built from local values. The cube matches the collider only when the
-		// object has no parent, or its parent has an identity transform.
-		Gizmos.matrix = Matrix4x4.TRS(transform.localPosition, transform.localRotation, transform.localScale);
+		Gizmos.matrix = transform.localToWorldMatrix;
 		Gizmos.color = new Color(0f, 1f, 0, 0.3f);
 		Gizmos.DrawCube(new Vector3(0, 0, 0), new Vector3(1, 1, 1));
 	}

@@ -24,6 +24,7 @@ public class UiFollowWorldTransform : MonoBehaviour {
     {
         if (toFollow == null) return;
         if (Camera.main == null) return;
+        if (EpisodeController.instance == null || UiController.instance == null) return;
 
         Vector3 screenPosition = EpisodeController.instance.cameras.currentCamera.cam.WorldToScreenPoint(toFollow.position);
         Vector2 localPosition;

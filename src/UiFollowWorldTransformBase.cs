@@ -25,6 +25,7 @@ public class UiFollowWorldTransformBase : MonoBehaviour {
     {
         if (toFollow == null) return;
         if (Camera.main == null) return;
+        if (EpisodeController.instance == null || UiController.instance == null) return;
 
         Vector3 screenPosition = EpisodeController.instance.cameras.currentCamera.cam.WorldToScreenPoint(toFollow.position);
         Vector2 localPosition;

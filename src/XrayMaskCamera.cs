@@ -4,11 +4,13 @@ public class XrayMaskCamera : MonoBehaviour
 {
 	public Shader xrayMaskShader;
 
+	private RenderTexture renderTexture;
+
 	public void Awake()
 	{
 		// Sized to the screen at Awake only, so a later resolution change is not picked up. The
 		// texture is published globally before the camera renders into it.
-		RenderTexture renderTexture = new RenderTexture(Screen.width, Screen.height, 24);
+		renderTexture = new RenderTexture(Screen.width, Screen.height, 24);
 		Shader.SetGlobalTexture("_XRayMaskTexture", renderTexture);
 		GetComponent<Camera>().targetTexture = renderTexture;
 	}
@@ -25,5 +27,10 @@ public class XrayMaskCamera : MonoBehaviour
 	private void OnDisable()
 	{
 		GetComponent<Camera>().ResetReplacementShader();
+	}
+
+	private void OnDestroy()
+	{
+		Destroy(renderTexture);
 	}
 }

@@ -7,7 +7,8 @@ namespace MeltaRa.Utillities {
 		/// </summary>
 		public static void GizmosDrawCircle(Vector3 position,  Vector3 up, float size, int divisions)
 		{
-			Vector3 left = Quaternion.Euler(90, 0, 0) * up * size;
+			// A radius at right angles to up, from whichever world axis is not near it.
+			Vector3 left = Vector3.Cross(up, Mathf.Abs(up.normalized.x) < 0.9f ? Vector3.right : Vector3.up).normalized * size;
 
 			for(int i = 0; i < divisions; i++)
 			{

@@ -74,6 +74,12 @@ namespace NodeCanvas.Tasks.Actions
 			}
 		}
 
+		protected override void OnStop()
+		{
+			if (null != actor)
+				actor.attack.onWeaponHit -= OnAttackHit;
+		}
+
 		private void CheckIfLiftedAndForceDrop() {
 			Liftable liftable = attackTarget.value.GetComponent<Liftable>();
 			if (liftable == null) return;

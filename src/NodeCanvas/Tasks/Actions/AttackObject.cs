@@ -43,6 +43,12 @@ namespace NodeCanvas.Tasks.Actions
 			}
     	}
 
+		protected override void OnStop()
+		{
+			if (null != actor)
+				actor.attack.onWeaponHit -= OnHit;
+		}
+
     	/// <summary>
     	/// Success comes only from a weapon hit, not from reaching the target.
     	/// </summary>

@@ -11,9 +11,8 @@ namespace NodeCanvas.Tasks.Actions
 	{
 		protected override void OnExecute()
 		{
-			// Takes the first expired shortcut in FindObjectsOfType order, with no distance sort,
-			// despite the task name.
-			LevelShortcut s = Object.FindObjectsOfType<LevelShortcut>().ToList().FirstOrDefault(o => o.expired);
+			// Takes the expired shortcut nearest to the agent.
+			LevelShortcut s = Object.FindObjectsOfType<LevelShortcut>().Where(o => o.expired).OrderBy(o => Vector3.Distance(agent.transform.position, o.transform.position)).FirstOrDefault();
 
 			if (null != s)
 			{
