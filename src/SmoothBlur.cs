@@ -61,11 +61,11 @@ public class SmoothBlur : MonoBehaviour
 		blurSpread = 0f;
 		if (!SystemInfo.supportsImageEffects)
 		{
-			base.enabled = false;
+			enabled = false;
 		}
 		else if (!blurShader || !material.shader.isSupported)
 		{
-			base.enabled = false;
+			enabled = false;
 		}
 	}
 
@@ -73,14 +73,14 @@ public class SmoothBlur : MonoBehaviour
 	{
 		// The tap offset grows with each iteration, widening the blur. For example, blurSpread 3
 		// at iteration 2 gives taps at plus or minus 6.5 texels.
-		float num = 0.5f + (float)iteration * blurSpread;
-		Graphics.BlitMultiTap(source, dest, material, new Vector2(0f - num, 0f - num), new Vector2(0f - num, num), new Vector2(num, num), new Vector2(num, 0f - num));
+		float tapOffset = 0.5f + iteration * blurSpread;
+		Graphics.BlitMultiTap(source, dest, material, new Vector2(-tapOffset, -tapOffset), new Vector2(-tapOffset, tapOffset), new Vector2(tapOffset, tapOffset), new Vector2(tapOffset, -tapOffset));
 	}
 
 	private void DownSample4x(RenderTexture source, RenderTexture dest)
 	{
-		float num = 1f;
-		Graphics.BlitMultiTap(source, dest, material, new Vector2(0f - num, 0f - num), new Vector2(0f - num, num), new Vector2(num, num), new Vector2(num, 0f - num));
+		float tapOffset = 1f;
+		Graphics.BlitMultiTap(source, dest, material, new Vector2(-tapOffset, -tapOffset), new Vector2(-tapOffset, tapOffset), new Vector2(tapOffset, tapOffset), new Vector2(tapOffset, -tapOffset));
 	}
 
 	private void OnRenderImage(RenderTexture source, RenderTexture destination)
@@ -93,26 +93,26 @@ public class SmoothBlur : MonoBehaviour
 		}
 		// Quarter-resolution buffers. Integer division truncates, so a 1-pixel source gives a
 		// 0-size buffer.
-		RenderTexture temporary = RenderTexture.GetTemporary(source.width / 4, source.height / 4, 0);
-		RenderTexture temporary2 = RenderTexture.GetTemporary(source.width / 4, source.height / 4, 0);
-		DownSample4x(source, temporary);
-		bool flag = true;
+		RenderTexture bufferA = RenderTexture.GetTemporary(source.width / 4, source.height / 4, 0);
+		RenderTexture bufferB = RenderTexture.GetTemporary(source.width / 4, source.height / 4, 0);
+		DownSample4x(source, bufferA);
+		bool latestInA = true;
 		for (int i = 0; i < iterations; i++)
 		{
-			if (flag)
+			if (latestInA)
 			{
-				FourTapCone(temporary, temporary2, i);
+				FourTapCone(bufferA, bufferB, i);
 			}
 			else
 			{
-				FourTapCone(temporary2, temporary, i);
+				FourTapCone(bufferB, bufferA, i);
 			}
-			flag = !flag;
+			latestInA = !latestInA;
 		}
-		// The flag flips after each pass, so it names the buffer that holds the latest result.
-		// With 0 iterations, that is the downsampled temporary.
-		Graphics.Blit((!flag) ? temporary2 : temporary, destination);
-		RenderTexture.ReleaseTemporary(temporary);
-		RenderTexture.ReleaseTemporary(temporary2);
+		// latestInA flips after each pass, so it names the buffer that holds the latest result.
+		// With 0 iterations, that is the downsampled bufferA.
+		Graphics.Blit(latestInA ? bufferA : bufferB, destination);
+		RenderTexture.ReleaseTemporary(bufferA);
+		RenderTexture.ReleaseTemporary(bufferB);
 	}
 }
