@@ -53,7 +53,7 @@ public class ActorAi : ActorBase
 		soundManager = GameSoundManager.instance;
 		if (soundManager != null)
 		{
-			soundManager.Subscribe(base.gameObject, OnSoundHeard);
+			soundManager.Subscribe(gameObject, OnSoundHeard);
 		}
 	}
 
@@ -150,7 +150,7 @@ public class ActorAi : ActorBase
 	{
 		if (soundManager != null)
 		{
-			soundManager.UnSubscribe(base.gameObject);
+			soundManager.UnSubscribe(gameObject);
 		}
 	}
 }

@@ -11,8 +11,8 @@ public class PlayerCharacterSensor : CharacterBase
 	/// </summary>
 	public bool IsInFront(Transform target)
 	{
-		Vector3 toTarget = target.position - base.transform.position;
-		Vector3 forward = base.transform.forward;
+		Vector3 toTarget = target.position - transform.position;
+		Vector3 forward = transform.forward;
 		return forward.x * toTarget.x + forward.z * toTarget.z >= 0f;
 	}
 }
