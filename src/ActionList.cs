@@ -104,7 +104,7 @@ public class ActionList : MonoBehaviour {
 		go.transform.parent = transform;
 		
 		T action = go.AddComponent<T>();
-		actions.Add(action as ActionBase);
+		actions.Add(action);
 		return action;
 	}
 

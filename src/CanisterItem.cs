@@ -59,7 +59,7 @@ public class CanisterItem : ItemBase {
         // destroyed.
         if(damageDealerPrefab != null) {
             EpisodeController.instance.characters.AlertAllCharactersAroundPoint(transform, panicRadius);
-            GameObject gmo = (GameObject)Instantiate(damageDealerPrefab, transform.position, Quaternion.identity);
+            GameObject gmo = Instantiate(damageDealerPrefab, transform.position, Quaternion.identity);
             DamageDealerBase ddb = (DamageDealerBase)gmo.GetComponent(typeof(DamageDealerBase));
                 if (ddb != null)
                     ddb.DealDamage();

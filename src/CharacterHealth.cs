@@ -71,7 +71,7 @@ public class CharacterHealth : CharacterBase, DamageTarget
 			// it again.
 			bool wasDead = IsDead();
 			currentHealth -= amount;
-			if (!wasDead && ((float)currentHealth <= 0f))
+			if (!wasDead && (currentHealth <= 0f))
 			{
 				Die();
 			}
