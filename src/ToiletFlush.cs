@@ -41,10 +41,10 @@ public class ToiletFlush : MonoBehaviour, InteractionSource
 
         EpisodeController.instance.sounds.PlayOneShot(clip, gameObject.transform.position);
 
-        StartCoroutine(DisarmTrap());
+        StartCoroutine(EndCooldown());
     }
 
-    IEnumerator DisarmTrap()
+    IEnumerator EndCooldown()
     {
         yield return new WaitForSeconds(3);
         used = false;
