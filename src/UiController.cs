@@ -90,7 +90,7 @@ public class UiController : MonoBehaviour {
             return;
         }
 
-        BaseUi newScreen = FindOrCreateScreen(identifier);
+        BaseUi newScreen = FindScreen(identifier);
 
         if (!newScreen)
         {
@@ -129,7 +129,7 @@ public class UiController : MonoBehaviour {
             return;
         }
 
-        BaseUi newScreen = FindOrCreateScreen(identifier);
+        BaseUi newScreen = FindScreen(identifier);
 
         if (!newScreen)
         {
@@ -179,9 +179,9 @@ public class UiController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Returns the first registered screen with this identifier, or null. No screen is created.
+    /// Returns the first registered screen with this identifier, or null.
     /// </summary>
-    BaseUi FindOrCreateScreen(string identifier)
+    BaseUi FindScreen(string identifier)
     {
         BaseUi newScreen = null;
 
