@@ -20,7 +20,7 @@ public class Actor : ActorBase
 	public override void Init()
 	{
 		base.Init();
-		base.gameObject.tag = "Actor";
+		gameObject.tag = "Actor";
 		dialogs.Init();
 		carrier.Init();
 		animations.Init();
@@ -94,7 +94,7 @@ public class Actor : ActorBase
 			hud.UpdateState();
 			// Runs in LateUpdate so the animations see the speed and state produced by this
 			// frame's movement update.
-			animations.UpdateState(movement.currentSpeed, movement.run, base.transform.forward, health.IsDead(), health.IsUnconcious());
+			animations.UpdateState(movement.currentSpeed, movement.run, transform.forward, health.IsDead(), health.IsUnconcious());
 		}
 	}
 
@@ -117,7 +117,7 @@ public class Actor : ActorBase
 		animations.SetHighlightType(CharacterAnimations.HighlightType.NONE);
 		// Blood decal raised 0.1 above the feet to avoid z-fighting with the floor, with one of 4
 		// random variants.
-		EpisodeController.instance.decals.bloodDecalsRenderer.DrawDecal(base.transform.position + Vector3.up * 0.1f, 3f, Random.Range(0, 4), Color.red, Quaternion.Euler(90f, 0f, 0f));
+		EpisodeController.instance.decals.bloodDecalsRenderer.DrawDecal(transform.position + Vector3.up * 0.1f, 3f, Random.Range(0, 4), Color.red, Quaternion.Euler(90f, 0f, 0f));
 	}
 
 	private void OnAnihilate(CharacterHealth owner)
@@ -158,32 +158,32 @@ public class Actor : ActorBase
 
 	private void ClearLockedCharacters()
 	{
-		if (!(ai == null))
+		if (ai != null)
 		{
 			// Releases the LOCKED tag on whichever body this AI had claimed, so other actors can
 			// claim it.
-			Variable<CharacterBase> variable = ai.owner.blackboard.GetVariable<CharacterBase>("currentBody");
-			if (variable != null && variable.value != null)
+			Variable<CharacterBase> currentBody = ai.owner.blackboard.GetVariable<CharacterBase>("currentBody");
+			if (currentBody != null && currentBody.value != null)
 			{
-				MeltaRa.AllTheTags.Internal.AllTheTags.RemoveTag(variable.value.gameObject, "LOCKED");
+				MeltaRa.AllTheTags.Internal.AllTheTags.RemoveTag(currentBody.value.gameObject, "LOCKED");
 			}
 		}
 	}
 
 	private void ClearReportedTagOnBody()
 	{
-		CharacterBase value = ai.owner.blackboard.GetValue<CharacterBase>("deadBody");
-		Debug.Log(base.gameObject.name + " tried clearing reported in ");
-		if (value == null)
+		CharacterBase deadBody = ai.owner.blackboard.GetValue<CharacterBase>("deadBody");
+		Debug.Log(gameObject.name + " tried clearing reported in ");
+		if (deadBody == null)
 		{
 			return;
 		}
-		Debug.Log(value.name);
-		if (MeltaRa.AllTheTags.Internal.AllTheTags.HasTag(value.gameObject, "REPORTED"))
+		Debug.Log(deadBody.name);
+		if (MeltaRa.AllTheTags.Internal.AllTheTags.HasTag(deadBody.gameObject, "REPORTED"))
 		{
-			Debug.Log(value.name + " had that tag. Removing...");
+			Debug.Log(deadBody.name + " had that tag. Removing...");
 		}
-		MeltaRa.AllTheTags.Internal.AllTheTags.RemoveTag(value.gameObject, "REPORTED");
+		MeltaRa.AllTheTags.Internal.AllTheTags.RemoveTag(deadBody.gameObject, "REPORTED");
 	}
 
 	public void OnRemoveFromGame()
