@@ -49,7 +49,7 @@ public class ActorMovement : ActorBase, Moveable
 		base.Init();
 		// Each actor walks at its own pace, up to walkSpeedRandomRange off the configured speed.
 		config = Game.context.config.characters;
-		walkSpeed = config.walkSpeed + Random.Range(0f - config.walkSpeedRandomRange, config.walkSpeedRandomRange);
+		walkSpeed = config.walkSpeed + Random.Range(-config.walkSpeedRandomRange, config.walkSpeedRandomRange);
 	}
 
 	public void MoveTo(Transform target)
@@ -102,15 +102,15 @@ public class ActorMovement : ActorBase, Moveable
 		{
 			return true;
 		}
-		return GroundDistance(base.transform.position, GetTargetPosition()) <= config.moveNextDist;
+		return GroundDistance(transform.position, GetTargetPosition()) <= config.moveNextDist;
 	}
 
 	public void LookAt(Vector3 point)
 	{
-		Vector3 position = base.transform.position;
+		Vector3 position = transform.position;
 		if (GroundDistance(position, point) > 0f)
 		{
-			base.transform.LookAt(new Vector3(point.x, position.y, point.z));
+			transform.LookAt(new Vector3(point.x, position.y, point.z));
 		}
 	}
 
@@ -129,7 +129,7 @@ public class ActorMovement : ActorBase, Moveable
 
 	public void TeleportTo(Vector3 position)
 	{
-		base.transform.position = position;
+		transform.position = position;
 	}
 
 	public void ActivatePhysics()
@@ -162,12 +162,12 @@ public class ActorMovement : ActorBase, Moveable
 		{
 			return;
 		}
-		Vector3 position = base.transform.position;
+		Vector3 position = transform.position;
 		Vector3 target = GetTargetPosition();
 		target.y = position.y;
 		float speed = GetSpeed(speedType);
 		LookAt(target);
-		base.transform.position = Vector3.MoveTowards(position, target, speed * Time.deltaTime);
+		transform.position = Vector3.MoveTowards(position, target, speed * Time.deltaTime);
 		currentSpeed = speed;
 		run = speedType == ActorMovementSpeed.RUN || speedType == ActorMovementSpeed.FAST_RUN;
 	}
