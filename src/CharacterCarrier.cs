@@ -13,7 +13,7 @@ public class CharacterCarrier : CharacterBase
 	public void Lift(Liftable liftable)
 	{
 		// Only one body at a time, and only if it is liftable and not already carried.
-		if (!(currentLiftable != null) && liftable.liftable && !liftable.lifted)
+		if (currentLiftable == null && liftable.liftable && !liftable.lifted)
 		{
 			currentLiftable = liftable;
 			currentLiftable.lifted = true;
@@ -39,7 +39,7 @@ public class CharacterCarrier : CharacterBase
 
 	public void Drop()
 	{
-		if (!(currentLiftable == null))
+		if (currentLiftable != null)
 		{
 			currentLiftable.lifted = false;
 			animations.ShowLayDown();
@@ -54,7 +54,7 @@ public class CharacterCarrier : CharacterBase
 	/// </summary>
 	public void ForceDrop()
 	{
-		if (!(currentLiftable == null))
+		if (currentLiftable != null)
 		{
 			currentLiftable.lifted = false;
 			currentLiftable.ownerCarrier = null;
@@ -65,7 +65,7 @@ public class CharacterCarrier : CharacterBase
 
 	public void NonAnimatedDrop()
 	{
-		if (!(currentLiftable == null))
+		if (currentLiftable != null)
 		{
 			currentLiftable.lifted = false;
 			animations.ShowLayDown();
@@ -87,7 +87,7 @@ public class CharacterCarrier : CharacterBase
 	{
 		if (currentLiftable != null && liftStarted)
 		{
-			currentLiftable.transform.rotation = base.transform.rotation;
+			currentLiftable.transform.rotation = transform.rotation;
 		}
 		if (currentLiftable == null)
 		{
@@ -103,14 +103,14 @@ public class CharacterCarrier : CharacterBase
 			return;
 		}
 		// Carry point is slightly behind the carrier along z.
-		Vector3 b = base.transform.position + new Vector3(0f, 0f, 0.1f);
+		Vector3 carryPoint = transform.position + new Vector3(0f, 0f, 0.1f);
 		if (snapEnabled)
 		{
-			currentLiftable.transform.position = b;
+			currentLiftable.transform.position = carryPoint;
 		}
 		// Closes 70% of the gap each call; once within 0.1 it snaps every frame.
-		currentLiftable.transform.position = Vector3.Lerp(currentLiftable.transform.position, b, 0.7f);
-		if (Vector3.Distance(currentLiftable.transform.position, b) < 0.1f)
+		currentLiftable.transform.position = Vector3.Lerp(currentLiftable.transform.position, carryPoint, 0.7f);
+		if (Vector3.Distance(currentLiftable.transform.position, carryPoint) < 0.1f)
 		{
 			snapEnabled = true;
 		}
