@@ -47,7 +47,7 @@ public class ShadowDanceSkill : SkillBase
 			currentRadius += 8f * Time.unscaledDeltaTime;
 			currentRadius = Mathf.Clamp(currentRadius, 0f, maxRadius);
 			effect.ScanDistance = currentRadius;
-			if (base.state == State.IN_PROGRESS)
+			if (state == State.IN_PROGRESS)
 			{
 				break;
 			}
