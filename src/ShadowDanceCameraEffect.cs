@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class ShadowDanceCameraEffect : MonoBehaviour
@@ -39,28 +38,28 @@ public class ShadowDanceCameraEffect : MonoBehaviour
 		float farClipPlane = _camera.farClipPlane;
 		float fieldOfView = _camera.fieldOfView;
 		float aspect = _camera.aspect;
-		float num = fieldOfView * 0.5f;
+		float halfFov = fieldOfView * 0.5f;
 		// Half the field of view in radians, scaled by aspect, gives the horizontal offset of the
 		// frustum edge at unit distance in front of the camera.
-		Vector3 vector = base.transform.right * Mathf.Tan(num * ((float)Math.PI / 180f)) * aspect;
-		Vector3 vector2 = base.transform.up * Mathf.Tan(num * ((float)Math.PI / 180f));
+		Vector3 toRight = transform.right * Mathf.Tan(halfFov * Mathf.Deg2Rad) * aspect;
+		Vector3 toTop = transform.up * Mathf.Tan(halfFov * Mathf.Deg2Rad);
 		// Top-left corner ray. All four corners are rescaled to this one's length, which is valid
 		// because the frustum is symmetric, so every corner ray has the same length.
-		Vector3 vector3 = base.transform.forward - vector + vector2;
+		Vector3 topLeft = transform.forward - toRight + toTop;
 		// Length of the corner ray at the far plane: the unit-depth corner length times
 		// farClipPlane. For example, a corner length of 1.2 with a far plane of 100 gives 120.
-		float num2 = vector3.magnitude * farClipPlane;
-		vector3.Normalize();
-		vector3 *= num2;
-		Vector3 vector4 = base.transform.forward + vector + vector2;
-		vector4.Normalize();
-		vector4 *= num2;
-		Vector3 vector5 = base.transform.forward + vector - vector2;
-		vector5.Normalize();
-		vector5 *= num2;
-		Vector3 vector6 = base.transform.forward - vector - vector2;
-		vector6.Normalize();
-		vector6 *= num2;
+		float cornerRayLength = topLeft.magnitude * farClipPlane;
+		topLeft.Normalize();
+		topLeft *= cornerRayLength;
+		Vector3 topRight = transform.forward + toRight + toTop;
+		topRight.Normalize();
+		topRight *= cornerRayLength;
+		Vector3 bottomRight = transform.forward + toRight - toTop;
+		bottomRight.Normalize();
+		bottomRight *= cornerRayLength;
+		Vector3 bottomLeft = transform.forward - toRight - toTop;
+		bottomLeft.Normalize();
+		bottomLeft *= cornerRayLength;
 		// Drawing a full-screen quad by hand, rather than calling Blit, lets each corner carry its
 		// world-space ray in texcoord 1. The shader interpolates these rays and combines them with
 		// depth to rebuild world positions.
@@ -73,16 +72,16 @@ public class ShadowDanceCameraEffect : MonoBehaviour
 		// match the corner rays passed alongside.
 		GL.Begin(7);
 		GL.MultiTexCoord2(0, 0f, 0f);
-		GL.MultiTexCoord(1, vector6);
+		GL.MultiTexCoord(1, bottomLeft);
 		GL.Vertex3(0f, 0f, 0f);
 		GL.MultiTexCoord2(0, 1f, 0f);
-		GL.MultiTexCoord(1, vector5);
+		GL.MultiTexCoord(1, bottomRight);
 		GL.Vertex3(1f, 0f, 0f);
 		GL.MultiTexCoord2(0, 1f, 1f);
-		GL.MultiTexCoord(1, vector4);
+		GL.MultiTexCoord(1, topRight);
 		GL.Vertex3(1f, 1f, 0f);
 		GL.MultiTexCoord2(0, 0f, 1f);
-		GL.MultiTexCoord(1, vector3);
+		GL.MultiTexCoord(1, topLeft);
 		GL.Vertex3(0f, 1f, 0f);
 		GL.End();
 		GL.PopMatrix();
