@@ -31,12 +31,12 @@ public class EpisodeControllerObjectives : EpisodeControllerBase {
 		} }
 	
 	public GameObject CreateObjectiveGo(){			
-		var obj = new GameObject();
-		obj.transform.parent = ObjectivesRoot.transform;
+		var objectiveGo = new GameObject();
+		objectiveGo.transform.parent = ObjectivesRoot.transform;
 		// Names use the child count after parenting, so the first objective is _Objective1.
-		obj.name = "_Objective"+ObjectivesRoot.childCount;
+		objectiveGo.name = "_Objective"+ObjectivesRoot.childCount;
 		
-		return obj;
+		return objectiveGo;
 	}
 	
 	private List<Objective> objectiveList = new List<Objective>();
