@@ -55,7 +55,7 @@ public class ActorSensor : ActorBase
 	/// </summary>
 	public IEnumerable<CharacterBase> GetVisibleDeadBody()
 	{
-		return EpisodeController.instance.characters.GetAllDeadBodies().Where((CharacterBase b) => b.gameObject != base.gameObject && CanSeeCharacter(b));
+		return EpisodeController.instance.characters.GetAllDeadBodies().Where((CharacterBase b) => b.gameObject != gameObject && CanSeeCharacter(b));
 	}
 
 	/// <summary>
@@ -63,7 +63,7 @@ public class ActorSensor : ActorBase
 	/// </summary>
 	public CharacterBase GetVisibleIntruder()
 	{
-		return EpisodeController.instance.characters.GetAllCharactersWithTag("INTRUDER").FirstOrDefault((CharacterBase c) => c.gameObject != base.gameObject && CanSeeCharacter(c));
+		return EpisodeController.instance.characters.GetAllCharactersWithTag("INTRUDER").FirstOrDefault((CharacterBase c) => c.gameObject != gameObject && CanSeeCharacter(c));
 	}
 
 	/// <summary>
