@@ -29,7 +29,7 @@ public class PlayerChaseCameraMotor : CameraMotor
 		this.playerCharacter = playerCharacter;
 		// The base yaw is captured once, and velocity tilt is applied around it, so the tilt never
 		// accumulates.
-		originalAngle = base.transform.rotation.eulerAngles.y;
+		originalAngle = transform.rotation.eulerAngles.y;
 		UpdatePositionInstant();
 		initialized = true;
 	}
@@ -47,22 +47,22 @@ public class PlayerChaseCameraMotor : CameraMotor
 		Vector3 velocity = playerCharacter.movementDriver.GetVelocity();
 		// Sideways velocity becomes a yaw offset. At x velocity 5 with amount 2, the offset is 2
 		// degrees, capped at plus or minus angularIntertionMax.
-		float num = Mathf.Clamp(velocity.x / 5f * angularIntertionAmount, 0f - angularIntertionMax, angularIntertionMax);
-		Quaternion quaternion = Quaternion.Euler(base.transform.rotation.eulerAngles.x, originalAngle + num, base.transform.rotation.eulerAngles.z);
+		float yawOffset = Mathf.Clamp(velocity.x / 5f * angularIntertionAmount, -angularIntertionMax, angularIntertionMax);
+		Quaternion targetRotation = Quaternion.Euler(transform.rotation.eulerAngles.x, originalAngle + yawOffset, transform.rotation.eulerAngles.z);
 		if (secondTransformToFollow == null || Vector3.Distance(secondTransformToFollow.position, characterTransform.position) > secondaryFollowDistance)
 		{
-			base.transform.position = Vector3.MoveTowards(base.transform.position, characterTransform.position + shift, speed * Time.deltaTime);
-			base.transform.rotation = Quaternion.Lerp(base.transform.rotation, quaternion, speed * Time.deltaTime);
+			transform.position = Vector3.MoveTowards(transform.position, characterTransform.position + shift, speed * Time.deltaTime);
+			transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, speed * Time.deltaTime);
 		}
 		else
 		{
-			base.transform.position = Vector3.MoveTowards(base.transform.position, (characterTransform.position + secondTransformToFollow.position) / 2f + shift, speed * Time.deltaTime);
-			base.transform.rotation = Quaternion.Lerp(base.transform.rotation, quaternion, 0.1f);
+			transform.position = Vector3.MoveTowards(transform.position, (characterTransform.position + secondTransformToFollow.position) / 2f + shift, speed * Time.deltaTime);
+			transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, 0.1f);
 		}
 	}
 
 	private void UpdatePositionInstant()
 	{
-		base.transform.position = characterTransform.position + shift;
+		transform.position = characterTransform.position + shift;
 	}
 }
