@@ -34,7 +34,7 @@ public class CharacterEffects : CharacterBase
 
 	public void EndEffect(CharacterEffect effect)
 	{
-		if (!(effect == null))
+		if (effect != null)
 		{
 			currentEffects.Remove(effect);
 			effect.End();
