@@ -30,8 +30,8 @@ public class PlayerCharacterMovementDriver : CharacterBase
 		{
 			return;
 		}
-		Vector3 position = base.transform.position;
-		base.transform.LookAt(position + new Vector3(velocity.x, 0f, velocity.z));
-		base.transform.position = position + velocity * Time.deltaTime;
+		Vector3 position = transform.position;
+		transform.LookAt(position + new Vector3(velocity.x, 0f, velocity.z));
+		transform.position = position + velocity * Time.deltaTime;
 	}
 }
