@@ -8,6 +8,6 @@ public class XrayGrayscaleCamera : ImageEffectBase
 	/// </summary>
 	private void OnRenderImage(RenderTexture source, RenderTexture destination)
 	{
-		Graphics.Blit(source, destination, base.material);
+		Graphics.Blit(source, destination, material);
 	}
 }
