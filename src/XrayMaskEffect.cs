@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 [ExecuteInEditMode]
@@ -40,22 +39,22 @@ public class XrayMaskEffect : MonoBehaviour
 		float farClipPlane = _camera.farClipPlane;
 		float fieldOfView = _camera.fieldOfView;
 		float aspect = _camera.aspect;
-		float num = fieldOfView * 0.5f;
-		Vector3 vector = base.transform.right * Mathf.Tan(num * ((float)Math.PI / 180f)) * aspect;
-		Vector3 vector2 = base.transform.up * Mathf.Tan(num * ((float)Math.PI / 180f));
-		Vector3 vector3 = base.transform.forward - vector + vector2;
-		float num2 = vector3.magnitude * farClipPlane;
-		vector3.Normalize();
-		vector3 *= num2;
-		Vector3 vector4 = base.transform.forward + vector + vector2;
-		vector4.Normalize();
-		vector4 *= num2;
-		Vector3 vector5 = base.transform.forward + vector - vector2;
-		vector5.Normalize();
-		vector5 *= num2;
-		Vector3 vector6 = base.transform.forward - vector - vector2;
-		vector6.Normalize();
-		vector6 *= num2;
+		float halfFieldOfView = fieldOfView * 0.5f;
+		Vector3 toRight = transform.right * Mathf.Tan(halfFieldOfView * Mathf.Deg2Rad) * aspect;
+		Vector3 toTop = transform.up * Mathf.Tan(halfFieldOfView * Mathf.Deg2Rad);
+		Vector3 topLeft = transform.forward - toRight + toTop;
+		float cornerRayLength = topLeft.magnitude * farClipPlane;
+		topLeft.Normalize();
+		topLeft *= cornerRayLength;
+		Vector3 topRight = transform.forward + toRight + toTop;
+		topRight.Normalize();
+		topRight *= cornerRayLength;
+		Vector3 bottomRight = transform.forward + toRight - toTop;
+		bottomRight.Normalize();
+		bottomRight *= cornerRayLength;
+		Vector3 bottomLeft = transform.forward - toRight - toTop;
+		bottomLeft.Normalize();
+		bottomLeft *= cornerRayLength;
 		RenderTexture.active = dest;
 		mat.SetTexture("_MainTex", source);
 		GL.PushMatrix();
@@ -65,16 +64,16 @@ public class XrayMaskEffect : MonoBehaviour
 		// matching corner ray.
 		GL.Begin(7);
 		GL.MultiTexCoord2(0, 0f, 0f);
-		GL.MultiTexCoord(1, vector6);
+		GL.MultiTexCoord(1, bottomLeft);
 		GL.Vertex3(0f, 0f, 0f);
 		GL.MultiTexCoord2(0, 1f, 0f);
-		GL.MultiTexCoord(1, vector5);
+		GL.MultiTexCoord(1, bottomRight);
 		GL.Vertex3(1f, 0f, 0f);
 		GL.MultiTexCoord2(0, 1f, 1f);
-		GL.MultiTexCoord(1, vector4);
+		GL.MultiTexCoord(1, topRight);
 		GL.Vertex3(1f, 1f, 0f);
 		GL.MultiTexCoord2(0, 0f, 1f);
-		GL.MultiTexCoord(1, vector3);
+		GL.MultiTexCoord(1, topLeft);
 		GL.Vertex3(0f, 1f, 0f);
 		GL.End();
 		GL.PopMatrix();
