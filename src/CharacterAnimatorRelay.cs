@@ -6,7 +6,7 @@ public class CharacterAnimatorRelay : MonoBehaviour
 
 	private void Awake()
 	{
-		anim = base.transform.GetComponentInParent<CharacterAnimations>();
+		anim = transform.GetComponentInParent<CharacterAnimations>();
 	}
 
 	/// <summary>

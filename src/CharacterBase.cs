@@ -37,7 +37,7 @@ public abstract class CharacterBase : MonoBehaviour
 	{
 		// Creates the raycasting point if absent and places it 2 units above the root, used for
 		// line-of-sight checks.
-		MonoBehaviourExtensions.FindOrCreateChildTransform(base.gameObject, "RaycastingPoint", ref raycastingPoint, default(Vector3));
+		MonoBehaviourExtensions.FindOrCreateChildTransform(gameObject, "RaycastingPoint", ref raycastingPoint, default(Vector3));
 		raycastingPoint.localPosition = new Vector3(0f, 2f, 0f);
 		// Every character component inherits this, so each caches references to all of its
 		// siblings.

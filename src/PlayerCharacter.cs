@@ -35,7 +35,7 @@ public class PlayerCharacter : CharacterBase
 	public override void Init()
 	{
 		base.Init();
-		base.gameObject.AddTag("PLAYER");
+		gameObject.AddTag("PLAYER");
 		movement = GetComponent<PlayerCharacterMovement>();
 		movementDriver = GetComponent<PlayerCharacterMovementDriver>();
 		sensor = GetComponent<PlayerCharacterSensor>();
@@ -88,7 +88,7 @@ public class PlayerCharacter : CharacterBase
 		if (initialized)
 		{
 			hud.UpdateState();
-			animations.UpdateState(movementDriver.GetVelocity().magnitude, false, base.transform.forward, health.IsDead(), health.IsUnconcious());
+			animations.UpdateState(movementDriver.GetVelocity().magnitude, false, transform.forward, health.IsDead(), health.IsUnconcious());
 		}
 	}
 }

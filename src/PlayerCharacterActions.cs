@@ -54,7 +54,7 @@ public class PlayerCharacterActions : CharacterBase
 		{
 			if (player.input.GetButtonDown(GetButton(offer.Key)))
 			{
-				offer.Value.ActivateInteraction(base.gameObject);
+				offer.Value.ActivateInteraction(gameObject);
 				break;
 			}
 		}
@@ -78,10 +78,10 @@ public class PlayerCharacterActions : CharacterBase
 
 	private void UpdateInteractions()
 	{
-		Vector3 position = base.transform.position;
+		Vector3 position = transform.position;
 		// Skips the character itself and items that sit in someone's inventory.
 		IEnumerable<Interaction> offers = EpisodeController.instance.interactables.GetAllInteractablesInRange(position, interactionRange)
-			.Where((InteractableObject io) => io.gameObject != base.gameObject && !IsHeldItem(io))
+			.Where((InteractableObject io) => io.gameObject != gameObject && !IsHeldItem(io))
 			.OrderBy((InteractableObject io) => Vector3.Distance(position, io.transform.position))
 			.SelectMany((InteractableObject io) => io.GetActiveInteractions(player))
 			.Concat(inventory.GetAvailableInteraction())
