@@ -18,10 +18,10 @@ public class CharacterAnimatorBehaviour : StateMachineBehaviour
 	/// </summary>
 	public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
 	{
-		Liftable componentInParent = animator.GetComponentInParent<Liftable>();
-		if (componentInParent != null)
+		Liftable liftable = animator.GetComponentInParent<Liftable>();
+		if (liftable != null)
 		{
-			componentInParent.liftable = canBeLifted;
+			liftable.liftable = canBeLifted;
 		}
 		Moveable moveable = (Moveable)animator.GetComponentInParent(typeof(Moveable));
 		if (moveable != null)
