@@ -64,7 +64,7 @@ public class AppControllerInput : AppControllerBase {
 	/// <summary>
 	/// Process controllers that are taken out, update info as needed.
 	/// </summary>
-	void OnControllerDisconnected(ControllerStatusChangedEventArgs obj) {
+	void OnControllerDisconnected(ControllerStatusChangedEventArgs args) {
 		UpdateControllerInfo();	
 	}
 
