@@ -108,7 +108,7 @@ public class CharacterInventory : CharacterBase
 
     public void SelectItem(int newIndex)
     {
-        currentItemIndex = (int)Mathf.Clamp(newIndex, 0, MAX_INVENTORY_SIZE - 1);
+        currentItemIndex = Mathf.Clamp(newIndex, 0, MAX_INVENTORY_SIZE - 1);
     }
 
     public List<Interaction> GetAvailableInteraction()
