@@ -32,7 +32,7 @@ public class EpisodeControllerCharacters : EpisodeControllerBase {
 		GameObject player = GameObject.FindGameObjectWithTag("PlayerCharacter");
 		
 		if (player == null){
-			player = (GameObject)Object.Instantiate( Kickstarter.instance.playerCharacterPrefab.gameObject, locations.currentLocation.GetDefaultEntrance().transform.position, Quaternion.identity);
+			player = Object.Instantiate( Kickstarter.instance.playerCharacterPrefab.gameObject, locations.currentLocation.GetDefaultEntrance().transform.position, Quaternion.identity);
 		}
 		
 		playerCharacter = player.GetComponent<PlayerCharacter>();
@@ -255,7 +255,7 @@ public class EpisodeControllerCharacters : EpisodeControllerBase {
 	/// </summary>
 	public Actor Spawn( GameObject cgo, Vector3 position){
 	
-		Actor actor = ((GameObject)Instantiate( cgo, position, Quaternion.identity)).GetComponent<Actor>();
+		Actor actor = Instantiate( cgo, position, Quaternion.identity).GetComponent<Actor>();
 		
 		actorsList.Add(actor);
 		charactersList.Add(actor);
