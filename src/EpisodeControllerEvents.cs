@@ -37,7 +37,7 @@ public class EpisodeControllerEvents : EpisodeControllerBase  {
 		MonoBehaviourExtensions.FindOrCreateChildTransform(this.gameObject, "_Events", ref eventsRoot);
 		
 		// Reuses an existing FSMOwner so repeated Init does not add a second component.
-		levelFsmOwner = !gameObject.HasComponent<FSMOwner>() ? gameObject.AddComponent<FSMOwner>() : gameObject.GetComponent<FSMOwner>();
+		levelFsmOwner = gameObject.HasComponent<FSMOwner>() ? gameObject.GetComponent<FSMOwner>() : gameObject.AddComponent<FSMOwner>();
 		
 		//transport queue
 		
@@ -56,7 +56,7 @@ public class EpisodeControllerEvents : EpisodeControllerBase  {
 	public void CallAmbulance(){
 		if (this.ambulanceEvent != null) return;
 		
-		var ambulanceEventObj = (GameObject)Instantiate( ambulanceEventPrefabs[0], this.eventsRoot );
+		var ambulanceEventObj = Instantiate( ambulanceEventPrefabs[0], this.eventsRoot );
 		
 		EventBase ambulanceEvent = ambulanceEventObj.GetComponent<EventBase>();
 		activeEvents.Add( ambulanceEvent );
@@ -87,7 +87,7 @@ public class EpisodeControllerEvents : EpisodeControllerBase  {
 		//enable police is needed only
 		if (this.policeEvent!= null) return;
 		
-		var policeEventObj = (GameObject)Instantiate( policeEventPrefabs[0], this.eventsRoot );
+		var policeEventObj = Instantiate( policeEventPrefabs[0], this.eventsRoot );
 		this.sounds.PlaySoundById("PoliceSiren");
 			
 		PoliceEvent policeEvent = policeEventObj.GetComponent<PoliceEvent>();
@@ -122,7 +122,7 @@ public class EpisodeControllerEvents : EpisodeControllerBase  {
 	}
 
 	public void StartEvent(GameObject eventGo){
-		var eventObj = (GameObject)Instantiate( eventGo, this.eventsRoot );
+		var eventObj = Instantiate( eventGo, this.eventsRoot );
 		
 		EventBase _event = eventObj.GetComponent<EventBase>();
 		activeEvents.Add( _event );
