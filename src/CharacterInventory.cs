@@ -34,9 +34,9 @@ public class CharacterInventory : CharacterBase
 
         // Items placed under inventoryRoot in the scene go through the normal pickup path.
         var itemsInChilds = inventoryRoot.GetComponentsInChildren<ItemBase>();
-        foreach (var itemAi in itemsInChilds)
+        foreach (var item in itemsInChilds)
         {
-            TakeItem(itemAi);
+            TakeItem(item);
         }
     }
     #endregion
