@@ -35,7 +35,7 @@ public class CharacterAnimations : CharacterBase
 
 	private ParticleSystem bloodStrikePs;
 
-	private bool previousFrameIsConcious;
+	private bool previousFrameIsUnconcious;
 
 	private Renderer rend;
 
@@ -52,26 +52,26 @@ public class CharacterAnimations : CharacterBase
 		anim = visuals.GetComponentInChildren<Animator>();
 		rend = anim.GetComponent<Renderer>();
 		UpdateHightlight();
-		GameObject gameObject = UnityEngine.Object.Instantiate(Game.context.config.characters.anihilationPSPrefab, visuals);
-		gameObject.transform.localPosition = new Vector3(0f, 0.2f, 0f);
-		gameObject.transform.localRotation = Quaternion.Euler(-90f, 0f, 0f);
-		if (gameObject != null)
+		GameObject psObject = UnityEngine.Object.Instantiate(Game.context.config.characters.anihilationPSPrefab, visuals);
+		psObject.transform.localPosition = new Vector3(0f, 0.2f, 0f);
+		psObject.transform.localRotation = Quaternion.Euler(-90f, 0f, 0f);
+		if (psObject != null)
 		{
-			anihilationPs = gameObject.GetComponent<ParticleSystem>();
+			anihilationPs = psObject.GetComponent<ParticleSystem>();
 		}
-		gameObject = UnityEngine.Object.Instantiate(Game.context.config.characters.bloodStrikePSPrefab, visuals);
-		gameObject.transform.localPosition = new Vector3(0f, 0f, 0f);
-		gameObject.transform.localRotation = Quaternion.Euler(0f, 0f, 0f);
-		if (gameObject != null)
+		psObject = UnityEngine.Object.Instantiate(Game.context.config.characters.bloodStrikePSPrefab, visuals);
+		psObject.transform.localPosition = new Vector3(0f, 0f, 0f);
+		psObject.transform.localRotation = Quaternion.Euler(0f, 0f, 0f);
+		if (psObject != null)
 		{
-			bloodStrikePs = gameObject.GetComponentInChildren<ParticleSystem>();
+			bloodStrikePs = psObject.GetComponentInChildren<ParticleSystem>();
 			// Scales a 0..1 random value to the uint range so each character's blood particles
 			// differ.
 			bloodStrikePs.randomSeed = (uint)(UnityEngine.Random.value * 4.2949673E+09f);
 		}
 	}
 
-	public void UpdateState(float speed, bool isRunning, Vector3 direction, bool isDead, bool isConcious)
+	public void UpdateState(float speed, bool isRunning, Vector3 direction, bool isDead, bool isUnconcious)
 	{
 		// Hidden visuals skip all animator and facing updates.
 		if (!visuals.gameObject.activeSelf)
@@ -87,8 +87,7 @@ public class CharacterAnimations : CharacterBase
 			anim.SetFloat("Speed", speed);
 			anim.SetFloat("AnimationMovementSpeed", isRunning ? 3f : 1f);
 			anim.SetBool("Dead", isDead);
-			// The Unconcious parameter receives isConcious as passed by the caller.
-			anim.SetBool("Unconcious", isConcious);
+			anim.SetBool("Unconcious", isUnconcious);
 		}
 		// Faces the sprite along the main camera's yaw, billboard style.
 		visuals.transform.rotation = Quaternion.Euler(0f, UnityEngine.Camera.main.transform.eulerAngles.y, 0f);
@@ -101,7 +100,7 @@ public class CharacterAnimations : CharacterBase
 		{
 			visuals.transform.localScale = new Vector3(-1f, 1f, 1f);
 		}
-		previousFrameIsConcious = isConcious;
+		previousFrameIsUnconcious = isUnconcious;
 	}
 
 	public void SetHighlightType(HighlightType newHighlightType)
@@ -243,7 +242,7 @@ public class CharacterAnimations : CharacterBase
 	public void SetupSkin(string archetypeId)
 	{
 		Skeleton skeleton = anim.GetComponent<SkeletonAnimator>().GetSkeleton();
-		string gender = base.gameObject.HasTag("FEMALE") ? "female" : "male";
+		string gender = gameObject.HasTag("FEMALE") ? "female" : "male";
 		// Picks a random skin among those named archetypeId_gender...; no match leaves the skin
 		// unchanged.
 		Skin skin = (from s in skeleton.Data.Skins
@@ -258,7 +257,7 @@ public class CharacterAnimations : CharacterBase
 
 	public void ShowAnihilation()
 	{
-		if (!(anihilationPs == null))
+		if (anihilationPs != null)
 		{
 			// Unparented so the burst stays in place when the body is hidden or moved.
 			anihilationPs.transform.parent = null;
@@ -268,7 +267,7 @@ public class CharacterAnimations : CharacterBase
 
 	public void ShowBloodStrike(int damage)
 	{
-		if (!(bloodStrikePs == null))
+		if (bloodStrikePs != null)
 		{
 			// Emits two particles per damage point; ShowBloodStrike(2) emits 4.
 			bloodStrikePs.Emit(damage * 2);
