@@ -34,7 +34,7 @@ public class GameCamera : MonoBehaviour
 		}
 		if (cam == null)
 		{
-			Debug.LogWarning("No camera found on gameobject " + base.gameObject.name + " or in one of his children.");
+			Debug.LogWarning("No camera found on gameobject " + gameObject.name + " or in one of his children.");
 			return;
 		}
 		bokeh = cam.GetComponent<Bokeh>();
@@ -85,14 +85,14 @@ public class GameCamera : MonoBehaviour
 
 	public void MoveToHandler(CameraHandler currentHandler)
 	{
-		base.transform.position = Vector3.Lerp(base.transform.position, currentHandler.transform.position, 0.1f);
+		transform.position = Vector3.Lerp(transform.position, currentHandler.transform.position, 0.1f);
 		cam.transform.rotation = Quaternion.Lerp(cam.transform.rotation, currentHandler.transform.rotation, 0.1f);
 		ValidateAndFixPosition();
 	}
 
 	public void TeleportToHandler(CameraHandler currentHandler)
 	{
-		base.transform.position = currentHandler.transform.position;
+		transform.position = currentHandler.transform.position;
 		cam.transform.rotation = currentHandler.transform.rotation;
 		ValidateAndFixPosition();
 	}
@@ -145,46 +145,46 @@ public class GameCamera : MonoBehaviour
 	{
 		Camera cam = EpisodeController.instance.cameras.currentCamera.cam;
 		float enter;
-		Ray ray = Camera.main.ScreenPointToRay(new Vector3(cam.pixelWidth, cam.pixelHeight, 800f));
+		Ray topRightRay = Camera.main.ScreenPointToRay(new Vector3(cam.pixelWidth, cam.pixelHeight, 800f));
 		// If a ray misses the plane, enter is not a valid hit and the correction uses a
 		// meaningless point.
-		hPlane.Raycast(ray, out enter);
-		ValidateTop(ray.GetPoint(enter));
-		Debug.DrawLine(ray.origin, ray.GetPoint(enter), Color.red);
-		Ray ray2 = Camera.main.ScreenPointToRay(new Vector3(0f, 0f, 800f));
-		hPlane.Raycast(ray2, out enter);
-		ValidateLeft(ray2.GetPoint(enter));
-		ValidateBottom(ray2.GetPoint(enter));
-		Debug.DrawLine(ray2.origin, ray2.GetPoint(enter), Color.red);
-		Ray ray3 = Camera.main.ScreenPointToRay(new Vector3(cam.pixelWidth, 0f, 800f));
-		hPlane.Raycast(ray3, out enter);
-		ValidateRight(ray3.GetPoint(enter));
-		Debug.DrawLine(ray3.origin, ray3.GetPoint(enter), Color.red);
+		hPlane.Raycast(topRightRay, out enter);
+		ValidateTop(topRightRay.GetPoint(enter));
+		Debug.DrawLine(topRightRay.origin, topRightRay.GetPoint(enter), Color.red);
+		Ray bottomLeftRay = Camera.main.ScreenPointToRay(new Vector3(0f, 0f, 800f));
+		hPlane.Raycast(bottomLeftRay, out enter);
+		ValidateLeft(bottomLeftRay.GetPoint(enter));
+		ValidateBottom(bottomLeftRay.GetPoint(enter));
+		Debug.DrawLine(bottomLeftRay.origin, bottomLeftRay.GetPoint(enter), Color.red);
+		Ray bottomRightRay = Camera.main.ScreenPointToRay(new Vector3(cam.pixelWidth, 0f, 800f));
+		hPlane.Raycast(bottomRightRay, out enter);
+		ValidateRight(bottomRightRay.GetPoint(enter));
+		Debug.DrawLine(bottomRightRay.origin, bottomRightRay.GetPoint(enter), Color.red);
 	}
 
 	private void ValidateRight(Vector3 point)
 	{
-		float a = Mathf.Clamp(point.x, Location.current.locationBorders.GetMinX(), Location.current.locationBorders.GetMaxX());
+		float clampedX = Mathf.Clamp(point.x, Location.current.locationBorders.GetMinX(), Location.current.locationBorders.GetMaxX());
 		// Shifts the rig by however far the point lies outside the borders. For example, a point
 		// at x=12 with a max of 10 moves the rig 2 to the left; a point inside moves nothing.
-		base.transform.position = new Vector3(base.transform.position.x - (point.x - a), base.transform.position.y, base.transform.position.z);
+		transform.position = new Vector3(transform.position.x - (point.x - clampedX), transform.position.y, transform.position.z);
 	}
 
 	private void ValidateLeft(Vector3 point)
 	{
-		float a = Mathf.Clamp(point.x, Location.current.locationBorders.GetMinX(), Location.current.locationBorders.GetMaxX());
-		base.transform.position = new Vector3(base.transform.position.x + (a - point.x), base.transform.position.y, base.transform.position.z);
+		float clampedX = Mathf.Clamp(point.x, Location.current.locationBorders.GetMinX(), Location.current.locationBorders.GetMaxX());
+		transform.position = new Vector3(transform.position.x + (clampedX - point.x), transform.position.y, transform.position.z);
 	}
 
 	private void ValidateTop(Vector3 point)
 	{
-		float a = Mathf.Clamp(point.z, Location.current.locationBorders.GetMinZ(), Location.current.locationBorders.GetMaxZ());
-		base.transform.position = new Vector3(base.transform.position.x, base.transform.position.y, base.transform.position.z + (a - point.z));
+		float clampedZ = Mathf.Clamp(point.z, Location.current.locationBorders.GetMinZ(), Location.current.locationBorders.GetMaxZ());
+		transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z + (clampedZ - point.z));
 	}
 
 	private void ValidateBottom(Vector3 point)
 	{
-		float a = Mathf.Clamp(point.z, Location.current.locationBorders.GetMinZ(), Location.current.locationBorders.GetMaxZ());
-		base.transform.position = new Vector3(base.transform.position.x, base.transform.position.y, base.transform.position.z - (point.z - a));
+		float clampedZ = Mathf.Clamp(point.z, Location.current.locationBorders.GetMinZ(), Location.current.locationBorders.GetMaxZ());
+		transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z - (point.z - clampedZ));
 	}
 }
