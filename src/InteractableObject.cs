@@ -32,7 +32,7 @@ public class InteractableObject : MonoBehaviour, InteractionSource
     /// </summary>
     public void Init()
     {
-        this.colliders = base.GetComponentsInChildren<Collider>().ToList();
+        this.colliders = GetComponentsInChildren<Collider>().ToList();
 
         //Collecting components with InteractionSource interface then caching it in interactionSources list
         foreach (var component in GetComponents(typeof(InteractionSource)))
@@ -153,8 +153,8 @@ public class InteractableObject : MonoBehaviour, InteractionSource
         Gizmos.color = new Color(0.5f, 1f, 0f, 0.7f);
         foreach (var item in GetComponentsInChildren<Collider>())
         {
-            var pos = item.bounds;
-            Gizmos.DrawCube(pos.center, item.bounds.size);
+            var bounds = item.bounds;
+            Gizmos.DrawCube(bounds.center, item.bounds.size);
         }
     }
 
