@@ -52,7 +52,7 @@ public class EpisodeControllerDialogs : EpisodeControllerBase {
 		int id = 0;
 		if (dialog.randomized){
 			// Integer Random.Range excludes the upper bound, so id is 0 to Count-1.
-			id = Mathf.RoundToInt( (float)UnityEngine.Random.Range( 0, dialog.variations.Count));
+			id = Mathf.RoundToInt( UnityEngine.Random.Range( 0, dialog.variations.Count));
 		}else{
 			// Attempt 5 with 3 variations plays variation 2, the last.
 			id = Mathf.Clamp( EpisodeController.instance.currentGameAttempt, 0, dialog.variations.Count-1);
