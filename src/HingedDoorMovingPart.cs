@@ -47,10 +47,10 @@ public class HingedDoorMovingPart : DoorMovingPart
         this.isClosed = isClosed;
 
         // Only one Euler axis takes the angle and the other two stay zero.
-        float angle = !isClosed ? openedAngle : closedAngle;
+        float angle = isClosed ? closedAngle : openedAngle;
 
         this.transform.localRotation = Quaternion.Euler(
-            axis != Axis.X ? 0 : angle,
+            axis == Axis.X ? angle : 0,
             axis == Axis.Y ? angle : 0,
             axis == Axis.Z ? angle : 0);
 
@@ -59,10 +59,10 @@ public class HingedDoorMovingPart : DoorMovingPart
 
     public void Update()
     {
-        float angle = !this.isClosed ? this.openedAngle : this.closedAngle;
+        float angle = this.isClosed ? this.closedAngle : this.openedAngle;
 
         Quaternion newRotation = Quaternion.Euler(
-            axis != Axis.X ? 0 : angle,
+            axis == Axis.X ? angle : 0,
             axis == Axis.Y ? angle : 0,
             axis == Axis.Z ? angle : 0);
 
