@@ -6,7 +6,7 @@ using UnityEngine.Audio;
 /// </summary>
 public class VolumeFader {
 	float volume;
-	float fadeTime;
+	float fadeRate;
 	FaderState faderState;
 	
 	static float MIN_VOLUME = 0.0f;
@@ -37,12 +37,12 @@ public class VolumeFader {
 
 	public void FadeIn(float time) {
 		// Stored as a rate: a 0.5 s fade gives 2 per second; a time of 0 gives an infinite rate.
-		fadeTime = 1.0f/time;
+		fadeRate = 1.0f/time;
 		faderState = FaderState.FADING_IN;
 	}
 
 	public void FadeOut(float time) {
-		fadeTime = 1.0f/time;
+		fadeRate = 1.0f/time;
 		faderState = FaderState.FADING_OUT;
 	}
 
@@ -70,7 +70,7 @@ public class VolumeFader {
 			if(volume < MAX_VOLUME) {
 				// Can overshoot for one update: 0.95 + 0.1 gives 1.05 before the next update
 				// clamps it to 1.
-				volume += fadeTime*Time.unscaledDeltaTime;
+				volume += fadeRate*Time.unscaledDeltaTime;
 			}else{
 				faderState = FaderState.IDLE;
 				volume = MAX_VOLUME;;
@@ -79,7 +79,7 @@ public class VolumeFader {
 
 		if(faderState == FaderState.FADING_OUT) {
 			if(volume > MIN_VOLUME) {
-				volume -= fadeTime*Time.unscaledDeltaTime;
+				volume -= fadeRate*Time.unscaledDeltaTime;
 			}else{
 				faderState = FaderState.IDLE;
 				volume = MIN_VOLUME;;
