@@ -42,14 +42,14 @@ namespace NodeCanvas.Tasks.Actions
 			{
 				if (actor.carrier.CurrentLiftable != null)
 				{
-					var pursuer = actor.carrier.CurrentLiftable.GetComponent<Actor>();
+					var carriedActor = actor.carrier.CurrentLiftable.GetComponent<Actor>();
 					var player = actor.carrier.CurrentLiftable.GetComponent<PlayerCharacter>();
 
 					// The carried character is arrested as an Actor or as a PlayerCharacter and
 					// then dropped without animation before the carrier can leave.
-					if (pursuer != null)
+					if (carriedActor != null)
 					{
-						EpisodeController.instance.characters.ProcessCharacterArrest(pursuer);
+						EpisodeController.instance.characters.ProcessCharacterArrest(carriedActor);
 						actor.carrier.NonAnimatedDrop();
 					}
 					else if (player != null)
