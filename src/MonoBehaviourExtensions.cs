@@ -12,10 +12,10 @@ public static class MonoBehaviourExtensions
 
     public static GameObject CreateChildGameObject(this GameObject go, string name)
     {
-        GameObject go2 = new GameObject();
-        go2.transform.parent = go.transform;
-        go2.name = name;
-        return go2;
+        GameObject child = new GameObject();
+        child.transform.parent = go.transform;
+        child.name = name;
+        return child;
     }
 
     /// <summary>
