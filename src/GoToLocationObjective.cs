@@ -23,9 +23,9 @@ public class GoToLocationObjective : ObjectiveBase
     /// Only the player counts, and only while active, so entering the zone before activation is
     /// ignored.
     /// </summary>
-    public void CheckEntered(GameObject obj)
+    public void CheckEntered(GameObject go)
     {
-        if(obj.tag != "PlayerCharacter")
+        if(go.tag != "PlayerCharacter")
             return;
 
         if(!isFinished && IsActive())
