@@ -17,6 +17,6 @@ public class UiPixelSize : MonoBehaviour
 	{
 		// A zero width with height set to screen height divided by zoom keeps each UI pixel zoom
 		// screen pixels tall. For example, 1080/3 gives a 360-pixel reference height.
-		canvas.referenceResolution = new Vector2(0f, (float)Screen.height / zoom);
+		canvas.referenceResolution = new Vector2(0f, Screen.height / zoom);
 	}
 }
