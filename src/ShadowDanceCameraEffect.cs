@@ -68,9 +68,9 @@ public class ShadowDanceCameraEffect : MonoBehaviour
 		GL.PushMatrix();
 		GL.LoadOrtho();
 		mat.SetPass(0);
-		// Mode 7 is quads. The vertex order bottom-left, bottom-right, top-right, top-left must
+		// The vertex order bottom-left, bottom-right, top-right, top-left must
 		// match the corner rays passed alongside.
-		GL.Begin(7);
+		GL.Begin(GL.QUADS);
 		GL.MultiTexCoord2(0, 0f, 0f);
 		GL.MultiTexCoord(1, bottomLeft);
 		GL.Vertex3(0f, 0f, 0f);

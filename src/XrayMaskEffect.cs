@@ -62,7 +62,7 @@ public class XrayMaskEffect : MonoBehaviour
 		mat.SetPass(0);
 		// Quads, drawn bottom-left, bottom-right, top-right, top-left, each paired with its
 		// matching corner ray.
-		GL.Begin(7);
+		GL.Begin(GL.QUADS);
 		GL.MultiTexCoord2(0, 0f, 0f);
 		GL.MultiTexCoord(1, bottomLeft);
 		GL.Vertex3(0f, 0f, 0f);

@@ -3,6 +3,7 @@ namespace UnityEngine
 {
     public static class GL
     {
+        public const int QUADS = 7;
         public static void PushMatrix() { }
         public static void PopMatrix() { }
         public static void LoadOrtho() { }
