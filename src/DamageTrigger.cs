@@ -23,9 +23,9 @@ public class DamageTrigger : MonoBehaviour
             return;
         }
 
-        DamageTarget ewntity = other.GetComponent<DamageTarget>();
+        DamageTarget damageTarget = other.GetComponent<DamageTarget>();
 
-        if (ewntity == null)
+        if (damageTarget == null)
         {
             return;
         }
@@ -36,7 +36,7 @@ public class DamageTrigger : MonoBehaviour
             EpisodeController.instance.sounds.PlayOneShot(sound, transform.position);
         }
         
-        ewntity.DealDamage(onEnterDamageAmount);
+        damageTarget.DealDamage(onEnterDamageAmount);
     }
     #endregion
 
