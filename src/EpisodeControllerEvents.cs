@@ -71,7 +71,7 @@ public class EpisodeControllerEvents : EpisodeControllerBase  {
 	public void IncreaseCopsDifficulty(){
 		// Each call lengthens the cooldown given to later police events; a running event keeps its
 		// own.
-		copCooldown+=copCooldownIncrement;;
+		copCooldown+=copCooldownIncrement;
 	}
 
 	public void CallPolice(CharacterBase suspect) {

@@ -73,7 +73,7 @@ public class VolumeFader {
 				volume += fadeRate*Time.unscaledDeltaTime;
 			}else{
 				faderState = FaderState.IDLE;
-				volume = MAX_VOLUME;;
+				volume = MAX_VOLUME;
 			}
 		}
 
@@ -82,7 +82,7 @@ public class VolumeFader {
 				volume -= fadeRate*Time.unscaledDeltaTime;
 			}else{
 				faderState = FaderState.IDLE;
-				volume = MIN_VOLUME;;
+				volume = MIN_VOLUME;
 			}
 		}
 	}
