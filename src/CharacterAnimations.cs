@@ -67,7 +67,7 @@ public class CharacterAnimations : CharacterBase
 			bloodStrikePs = psObject.GetComponentInChildren<ParticleSystem>();
 			// Scales a 0..1 random value to the uint range so each character's blood particles
 			// differ.
-			bloodStrikePs.randomSeed = (uint)(UnityEngine.Random.value * 4.2949673E+09f);
+			bloodStrikePs.randomSeed = (uint)(UnityEngine.Random.value * uint.MaxValue);
 		}
 	}
 
