@@ -54,7 +54,6 @@ public class GameCamera : MonoBehaviour
 
 	private void Update()
 	{
-		PlayerCharacter playerCharacter = EpisodeController.instance.characters.playerCharacter;
 		// The constant shake acts as a floor on the shake intensity every frame. Any positive
 		// constant keeps _intensity above zero, so shaking never stops until it is removed.
 		AddShake(constantShakeIntensity);
