@@ -38,11 +38,11 @@ public class ShadowDanceCameraEffect : MonoBehaviour
 		float farClipPlane = _camera.farClipPlane;
 		float fieldOfView = _camera.fieldOfView;
 		float aspect = _camera.aspect;
-		float halfFov = fieldOfView * 0.5f;
+		float halfFieldOfView = fieldOfView * 0.5f;
 		// Half the field of view in radians, scaled by aspect, gives the horizontal offset of the
 		// frustum edge at unit distance in front of the camera.
-		Vector3 toRight = transform.right * Mathf.Tan(halfFov * Mathf.Deg2Rad) * aspect;
-		Vector3 toTop = transform.up * Mathf.Tan(halfFov * Mathf.Deg2Rad);
+		Vector3 toRight = transform.right * Mathf.Tan(halfFieldOfView * Mathf.Deg2Rad) * aspect;
+		Vector3 toTop = transform.up * Mathf.Tan(halfFieldOfView * Mathf.Deg2Rad);
 		// Top-left corner ray. All four corners are rescaled to this one's length, which is valid
 		// because the frustum is symmetric, so every corner ray has the same length.
 		Vector3 topLeft = transform.forward - toRight + toTop;
